@@ -1,4 +1,3 @@
-using SelsaRen.Decrypt.Forms;
 using SelsaRen.Decrypt.Models;
 
 namespace SelsaRen.Decrypt.Controls

@@ -1,4 +1,3 @@
-using SelsaRen.Common.Shared;
 using System.Text;
 
 namespace SelsaRen.Decrypt.Helpers

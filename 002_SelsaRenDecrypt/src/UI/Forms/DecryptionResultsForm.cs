@@ -4,11 +4,8 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using SelsaRen.Decrypt.Helpers;
-using SelsaRen.Common.Db;
 using SelsaRen.Common.MsSQL.Db;
-using SelsaRen.Common.MsSQL.UI.Forms;
 using SelsaRen.Common.UI.Forms;
-using DevExpress.XtraDialogs;
 
 namespace SelsaRen.Decrypt.UI.Forms
 {

@@ -2,16 +2,8 @@ using System.Drawing;
 using DevExpress.LookAndFeel;
 using DevExpress.Skins;
 using DevExpress.Utils;
-using DevExpress.Utils.Drawing;
-using DevExpress.Utils.Svg;
 using DevExpress.XtraBars.Ribbon;
-using DevExpress.XtraBars.Ribbon.Drawing;
-using DevExpress.XtraBars.Ribbon.Gallery.Drawing;
-using DevExpress.XtraBars.Ribbon.ViewInfo;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.ViewInfo;
-using DevExpress.XtraTab;
-using DevExpress.XtraTab.ViewInfo;
 
 namespace SelsaRen.Decrypt.UI.Forms
 {

@@ -1,0 +1,11 @@
+using System;
+
+namespace SelsaRen.Decrypt.Controls
+{
+    /// <summary>
+    /// Arguments of <see cref="SqlObjectEventHandler"/>.
+    /// </summary>
+    public class SqlObjectEventHandlerArgs : EventArgs
+    {
+    }
+}
