@@ -444,6 +444,12 @@ namespace SelsaRen.Decrypt.Properties {
             }
         }
         
+        internal static string ServerNotReachable {
+            get {
+                return ResourceManager.GetString("ServerNotReachable", resourceCulture);
+            }
+        }
+        
         internal static string ServerAlreadyExists {
             get {
                 return ResourceManager.GetString("ServerAlreadyExists", resourceCulture);
