@@ -3,9 +3,7 @@ using System.IO;
 using SelsaRen.Common.Extensibility;
 using SelsaRen.Common.Extensibility.Enums;
 using SelsaRen.Common.Extensibility.Windows;
-using SelsaRen.Common.Misc;
-using SelsaRen.Decrypt.Ssms.Shared;
-using SelsaRen.Decrypt.Ssms.Shared.Enums;
+using SelsaRen.Decrypt.Integration;
 
 namespace SelsaRen.Decrypt.Ssms.Addin
 {

@@ -18,7 +18,7 @@ namespace SelsaRen.Tests
     public class DecryptWindowTests
     {
         public static readonly MsSQLConnectionInfo UnreachableServer =
-            new MsSQLConnectionInfo("Data Source=127.0.0.1,1;User ID=sa;Password=unused;Connect Timeout=5");
+            new MsSQLConnectionInfo("Data Source=localhost,1;User ID=sa;Password=unused;Connect Timeout=5");
 
         [Fact]
         public void WindowOpensWithFilterTreeAndTheConnectionMessage()
@@ -31,7 +31,7 @@ namespace SelsaRen.Tests
                 Assert.False(window.ShowIcon);
                 Assert.Single(window.Controls.OfType<ObjectFilter>());
                 Assert.Empty(window.Controls.OfType<TreeList>().Single().AllNodes);
-                Assert.StartsWith("Cannot reach the server 127.0.0.1,1", window.Controls.OfType<Label>().Single().Text);
+                Assert.StartsWith("Cannot reach the server localhost,1", window.Controls.OfType<Label>().Single().Text);
             }
         }
 
@@ -40,7 +40,7 @@ namespace SelsaRen.Tests
         {
             var error = Assert.Throws<InvalidOperationException>(() => ObjectDecryptor.Decrypt(UnreachableServer, "Sales", "dbo", "Secret"));
 
-            Assert.StartsWith("Cannot reach the server ADMIN:127.0.0.1,1", error.Message);
+            Assert.StartsWith("Cannot reach the server ADMIN:localhost,1", error.Message);
         }
 
         [Fact]

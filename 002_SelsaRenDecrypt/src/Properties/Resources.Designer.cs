@@ -444,6 +444,12 @@ namespace SelsaRen.Decrypt.Properties {
             }
         }
         
+        internal static string SendLogsQuestion {
+            get {
+                return ResourceManager.GetString("SendLogsQuestion", resourceCulture);
+            }
+        }
+        
         internal static string ServerNotReachable {
             get {
                 return ResourceManager.GetString("ServerNotReachable", resourceCulture);

@@ -1,0 +1,191 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.IO;
+using System.Linq;
+using System.Net.Configuration;
+using System.Windows.Forms;
+using SelsaRen.Common.Extensibility;
+using SelsaRen.Common.Extensibility.Enums;
+using SelsaRen.Common.UI.Forms;
+using SelsaRen.Decrypt.Integration;
+using SelsaRen.Decrypt.UI.Forms;
+using SelsaRen.Stubs.Host;
+using Xunit;
+
+namespace SelsaRen.Tests
+{
+    /// <summary>
+    /// The SSMS add-in loaded by the host stand-in through the loader, as the VS package loads it.
+    /// </summary>
+    public class HostTests : IDisposable
+    {
+        public const string ConnectionString = "Data Source=localhost,1;User ID=sa;Password=unused;Connect Timeout=5";
+
+        protected readonly List<string> m_messages = new List<string>();
+        protected DialogResult m_answer = DialogResult.Yes;
+        protected HostForm m_host;
+
+        public HostTests()
+        {
+            MetroMessage.TestAnswer = text =>
+            {
+                m_messages.Add(text);
+                return m_answer;
+            };
+        }
+
+        public void Dispose()
+        {
+            MetroMessage.TestAnswer = null;
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                form.Dispose();
+            }
+        }
+
+        protected void Start(IDE ide, Type addin)
+        {
+            m_host = new HostForm(ide, new Version(14, 0), addin.Assembly.Location, addin.FullName, ConnectionString);
+            m_host.Show();
+        }
+
+        /// <summary>
+        /// Shows a procedure of the database Sales in Object Explorer, as connecting would.
+        /// </summary>
+        protected SQLNode AddProcedure(ServerObjectType type = ServerObjectType.StoredProcedure)
+        {
+            var session = new EFCurrentSession(ConnectionString, Guid.NewGuid());
+            SQLNode server = m_host.Explorer.AddNode(new SQLNode { Name = "localhost,1", Type = "Server", Session = session });
+            SQLNode database = m_host.Explorer.AddNode(new SQLNode { Name = "Sales", Type = "Database", Parent = server, Session = session });
+            return m_host.Explorer.AddNode(new SQLNode { Schema = "dbo", Name = "Secret", Type = type.ToString(), ObjType = type, Parent = database, Session = session });
+        }
+
+        protected ToolStripItemCollection MainMenu()
+        {
+            m_host.BuildMenu(m_host.AddinMenu.DropDownItems, "MainMenu");
+            return m_host.AddinMenu.DropDownItems;
+        }
+
+        protected ToolStripMenuItem MenuItem(string path)
+        {
+            ToolStripItemCollection items = MainMenu();
+            ToolStripMenuItem item = null;
+            foreach (string text in path.Split('/'))
+            {
+                item = items.OfType<ToolStripMenuItem>().Single(i => i.Text == text);
+                items = item.DropDownItems;
+            }
+            return item;
+        }
+
+        protected static string Describe(ToolStripItemCollection items)
+        {
+            return string.Join(",", items.Cast<ToolStripItem>().Select(i => (i is ToolStripSeparator ? "-" : i.Text)
+                + (i.Available ? "" : "(hidden)") + (i is ToolStripMenuItem m && m.DropDownItems.Count > 0 ? "[" + Describe(m.DropDownItems) + "]" : "")));
+        }
+
+        protected static string LogText()
+        {
+            string file = Path.Combine(DecryptLogger.LogFolder, DecryptLogger.LogFileName);
+            return File.Exists(file) ? File.ReadAllText(file) : string.Empty;
+        }
+
+        [Fact]
+        public void MenusShowTheAddinsItems()
+        {
+            Start(IDE.SSMS, typeof(SelsaRen.Decrypt.Ssms.Addin.Addin));
+            m_host.BuildMenu(m_host.NodeMenu.Items, "NodeMenu");
+
+            Assert.Equal("Launch,-,Resources[Help,Send logs,Support center,Product page,-,About,-,Contact us,Get updates]", Describe(MainMenu()));
+            Assert.Equal("Decrypt object", Describe(m_host.NodeMenu.Items));
+        }
+
+        [Fact]
+        public void LaunchOpensTheDecryptWindowForTheSelectedDatabase()
+        {
+            Start(IDE.SSMS, typeof(SelsaRen.Decrypt.Ssms.Addin.Addin));
+            m_host.Explorer.SelectedSQLNode = AddProcedure().Parent;
+
+            MenuItem("Launch").PerformClick();
+
+            DecryptWindow window = Application.OpenForms.OfType<DecryptWindow>().Single();
+            Assert.EndsWith("Sales", window.Text);
+            Assert.Same(m_host, window.Owner);
+        }
+
+        [Fact]
+        public void DecryptObjectReportsTheServersError()
+        {
+            Start(IDE.SSMS, typeof(SelsaRen.Decrypt.Ssms.Addin.Addin));
+            m_host.Explorer.SelectedSQLNode = AddProcedure();
+            m_host.BuildMenu(m_host.NodeMenu.Items, "NodeMenu");
+
+            m_host.NodeMenu.Items[0].PerformClick();
+
+            Assert.StartsWith("Cannot reach the server ADMIN:localhost,1", m_messages.Single());
+            Assert.Contains("Cannot decrypt Secret", LogText());
+        }
+
+        [Fact]
+        public void AboutShowsNameVersionAndCompany()
+        {
+            Start(IDE.SSMS, typeof(SelsaRen.Decrypt.Ssms.Addin.Addin));
+
+            MenuItem("Resources/About").PerformClick();
+
+            Assert.Equal("SelsaRen Decrypt\r\nVersion " + typeof(DecryptInfo).Assembly.GetName().Version + "\r\nSelsaRen", m_messages.Single());
+        }
+
+        [Fact]
+        public void SendLogsMailsTheLogAfterAskingAndSaysWhenThereIsNone()
+        {
+            Start(IDE.SSMS, typeof(SelsaRen.Decrypt.Ssms.Addin.Addin));
+            string log = Path.Combine(DecryptLogger.LogFolder, DecryptLogger.LogFileName);
+            File.Delete(log);
+            var smtp = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
+            string mailFolder = smtp.SpecifiedPickupDirectory.PickupDirectoryLocation;
+            Directory.CreateDirectory(mailFolder);
+            int mails = Directory.GetFiles(mailFolder).Length;
+
+            MenuItem("Resources/Send logs").PerformClick();
+            DecryptLogger.Info("a line to send");
+            MenuItem("Resources/Send logs").PerformClick();
+
+            Assert.Equal("The log file is empty; there is nothing to send.", m_messages[0]);
+            Assert.Equal($"The log file {log} will be mailed to support@selsaren.com. Send it?", m_messages[1]);
+            string mail = File.ReadAllText(Directory.GetFiles(mailFolder).OrderBy(File.GetLastWriteTime).Last());
+            Assert.Equal(mails + 1, Directory.GetFiles(mailFolder).Length);
+            Assert.Contains("To: support@selsaren.com", mail);
+            Assert.Contains("SSMS14.0.log", mail);
+        }
+
+        [Fact]
+        public void PagesAreHandedToTheSystem()
+        {
+            Start(IDE.SSMS, typeof(SelsaRen.Decrypt.Ssms.Addin.Addin));
+
+            foreach (string item in new[] { "Help", "Product page", "Support center", "Get updates", "Contact us" })
+            {
+                MenuItem("Resources/" + item).PerformClick();
+            }
+
+            string log = LogText();
+            foreach (string address in new[] { "https://www.selsaren.com/decrypt/help", "https://www.selsaren.com/decrypt",
+                "https://www.selsaren.com/support", "https://www.selsaren.com/decrypt/updates", "mailto:support@selsaren.com" })
+            {
+                Assert.Contains("Opening " + address, log);
+            }
+        }
+
+        [Fact]
+        public void LogFileIsNamedFromTheIdeAndVersion()
+        {
+            Start(IDE.SSMS, typeof(SelsaRen.Decrypt.Ssms.Addin.Addin));
+
+            Assert.Equal("SSMS14.0.log", DecryptLogger.LogFileName);
+            Assert.Equal(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SelsaRen\\SelsaRenAddinsLogs"),
+                DecryptLogger.LogFolder);
+        }
+    }
+}
