@@ -1,7 +1,6 @@
 using SelsaRen.Common.Extensibility;
 using SelsaRen.Common.Extensibility.Enums;
 using SelsaRen.Common.Extensibility.Windows;
-using SelsaRen.Common.Misc;
 using SelsaRen.Common.UI;
 using SelsaRen.Decrypt.Addin;
 using SelsaRen.Decrypt.Integration;

@@ -55,8 +55,8 @@ namespace SelsaRen.Stubs.Host
             Controls.Add(mainMenu);
             MainMenuStrip = mainMenu;
 
-            var addin = (Wrapper)Activator.CreateInstanceFrom(addinAssembly, addinClass).Unwrap();
-            m_loader.InitializeLoader(this, addin, ide);
+            Addin = (Wrapper)Activator.CreateInstanceFrom(addinAssembly, addinClass).Unwrap();
+            m_loader.InitializeLoader(this, Addin, ide);
         }
 
         #region Properties
@@ -64,6 +64,7 @@ namespace SelsaRen.Stubs.Host
         public ToolStripMenuItem AddinMenu { get; } = new ToolStripMenuItem("Add-in");
         public ContextMenuStrip NodeMenu { get; } = new ContextMenuStrip();
         public HostObjectExplorer Explorer { get; }
+        public Wrapper Addin { get; }
 
         #endregion
 
