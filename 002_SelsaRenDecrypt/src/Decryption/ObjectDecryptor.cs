@@ -56,6 +56,7 @@ namespace SelsaRen.Decrypt.Decryption
         public static List<SqlObject> LoadObjects(MsSQLConnectionInfo server, string database, ISqlObjectFilter filter)
         {
             var objects = new List<SqlObject>();
+            SqlObjClass[] classes = filter.Classes;
             using (var connection = new SqlConnection(server.GetConnectionString(database)))
             using (var command = new SqlCommand(ObjectsQuery, connection))
             {
@@ -66,7 +67,7 @@ namespace SelsaRen.Decrypt.Decryption
                     while (reader.Read())
                     {
                         SqlObjClass? objClass = ClassOf(reader.GetString(2).Trim());
-                        if (objClass.HasValue && filter.Classes.Contains(objClass.Value))
+                        if (objClass.HasValue && classes.Contains(objClass.Value))
                         {
                             objects.Add(new SqlObject
                             {
