@@ -148,6 +148,7 @@ namespace SelsaRen.Decrypt.Ssms.Addin
         private void InitObjectExplorerMenu()
         {
             m_oiDecryptObject = new Item("Decrypt object", Images.DecryptObject, OefDecryptObject);
+            m_oiDecryptObject.OnQueryStatus += SetObjectExplorerMenuItemsVisibility;
             NodeMenu.Add(m_oiDecryptObject);
         }
 

@@ -42,16 +42,45 @@ namespace DevExpress.XtraRichEdit
 
     public class RichEditView
     {
+        private readonly TextBoxBase m_editor;
+        private bool m_wordWrap = true;
+
+        /// <param name="editor">The editor whose wrapping follows this view's, or null.</param>
+        internal RichEditView(TextBoxBase editor = null)
+        {
+            m_editor = editor;
+        }
+
         public bool AdjustColorsToSkins { get; set; }
         public PortablePadding Padding { get; set; }
-        public bool WordWrap { get; set; } = true;
+
+        public bool WordWrap
+        {
+            get { return m_wordWrap; }
+            set
+            {
+                m_wordWrap = value;
+                if (m_editor != null)
+                {
+                    m_editor.WordWrap = value;
+                }
+            }
+        }
     }
 
+    /// <summary>
+    /// The editor shows its text as the simple view does, so that view's wrapping is the editor's.
+    /// </summary>
     public class RichEditViews
     {
+        internal RichEditViews(TextBoxBase editor)
+        {
+            SimpleView = new RichEditView(editor);
+        }
+
         public RichEditView DraftView { get; } = new RichEditView();
         public RichEditView PrintLayoutView { get; } = new RichEditView();
-        public RichEditView SimpleView { get; } = new RichEditView();
+        public RichEditView SimpleView { get; }
     }
 
     public class ScrollbarOptions
@@ -104,11 +133,12 @@ namespace DevExpress.XtraRichEdit
             Multiline = true;
             ScrollBars = ScrollBars.Both;
             Document = new Document(this);
+            Views = new RichEditViews(this);
         }
 
         public RichEditViewType ActiveViewType { get; set; }
         public DocumentLayoutUnit LayoutUnit { get; set; }
-        public RichEditViews Views { get; } = new RichEditViews();
+        public RichEditViews Views { get; }
         public RichEditControlOptions Options { get; } = new RichEditControlOptions();
         public Document Document { get; }
 

@@ -27,6 +27,21 @@ namespace SelsaRen.Tests
             m_host.BuildMenu(m_host.NodeMenu.Items, "NodeMenu");
 
             Assert.Equal("Launch,-,Resources[Help,Send logs,Support center,Product page,-,About,-,Contact us,Get updates]", Describe(MainMenu()));
+            Assert.Equal("Decrypt object(hidden)", Describe(m_host.NodeMenu.Items));
+        }
+
+        [Fact]
+        public void DecryptObjectIsHiddenOnTheServerNodeAndShownOnAProcedure()
+        {
+            Start(IDE.SSMS, typeof(SelsaRen.Decrypt.Ssms.Addin.Addin));
+            SQLNode procedure = AddProcedure();
+
+            m_host.Explorer.SelectedSQLNode = procedure.Parent.Parent;
+            m_host.BuildMenu(m_host.NodeMenu.Items, "NodeMenu");
+            Assert.Equal("Decrypt object(hidden)", Describe(m_host.NodeMenu.Items));
+
+            m_host.Explorer.SelectedSQLNode = procedure;
+            m_host.BuildMenu(m_host.NodeMenu.Items, "NodeMenu");
             Assert.Equal("Decrypt object", Describe(m_host.NodeMenu.Items));
         }
 
@@ -41,6 +56,19 @@ namespace SelsaRen.Tests
             DecryptWindow window = Application.OpenForms.OfType<DecryptWindow>().Single();
             Assert.EndsWith("Sales", window.Text);
             Assert.Same(m_host, window.Owner);
+        }
+
+        [Fact]
+        public void LaunchOnTheServerNodeOpensTheWindowOnTheDefaultDatabase()
+        {
+            Start(IDE.SSMS, typeof(SelsaRen.Decrypt.Ssms.Addin.Addin));
+            m_host.Explorer.SelectedSQLNode = AddProcedure().Parent.Parent;
+
+            MenuItem("Launch").PerformClick();
+            DecryptWindow window = Application.OpenForms.OfType<DecryptWindow>().Single();
+            Application.DoEvents();
+
+            Assert.StartsWith("Cannot reach the server localhost,1", window.Controls.OfType<Label>().Single().Text);
         }
 
         [Fact]

@@ -103,6 +103,7 @@ namespace SelsaRen.Tests
             Assert.Equal("'O''Brien'", SqlHelper.SqlQuoted("O'Brien"));
             Assert.Equal("[a]]b]", SqlHelper.SquareQuoted("a]b"));
             Assert.Equal("-- onetwo\r\n", CommentsHelper.GetComment("one\r\ntwo"));
+            Assert.Equal("-- onetwothree\r\n", CommentsHelper.GetComment("one\ntwo\rthree"));
             Assert.Throws<ArgumentNullException>(() => CommentsHelper.GetComment(null));
         }
 

@@ -68,6 +68,17 @@ namespace SelsaRen.Tests
         }
 
         [Fact]
+        public void LoadingUnencryptedObjectsOnYesReloadsTheProjectOnce()
+        {
+            Box("cbNotEncrypted").Checked = false;
+            Box("cbNotEncrypted").Checked = true;
+
+            Assert.False(m_project.LoadEncryptedOnly);
+            Assert.Equal(1, m_projectChanges);
+            Assert.True(m_changes[m_changes.Count - 1].NotEncrypted);
+        }
+
+        [Fact]
         public void LastKindAndLastEncryptionStateStayChecked()
         {
             foreach (string box in new[] { "cbDdlTriggers", "cbDmlTriggers", "cbFunctions", "cbProcedures" })

@@ -87,7 +87,7 @@ namespace SelsaRen.Tests
             string config = Directory.GetFiles(m_installFolder, "*.Stub.config", SearchOption.AllDirectories)[0];
             Assert.Equal("\"InstalledPackages\" = \"" + m_installFolder + "\"", File.ReadAllText(config));
 
-            Run("op=u", "ide=vs", "ver=14.0", "name=Decrypt", "applog=" + m_logName);
+            Run("op=u", "ide=vs", "ver=14.0", "pkg=SelsaRen.ZenvoLia_Package.pkgdef", "name=Decrypt", "applog=" + m_logName);
 
             Assert.Equal("\"InstalledPackages\" = \"\"", File.ReadAllText(config));
             Assert.False(File.Exists(packagePkgdef));

@@ -591,6 +591,7 @@ namespace SelsaRen.Decrypt.Controls
 				{
 					m_objectsStatuses[NOT_ENCRYPTED_NODE_INDEX] = true;
 					NotEncryptedIsLoaded = true;
+					Project.OnProjectChanged();
 					m_edited = true;
 					OnFilterStateChanged(ObjectFilterEventArgs);
 				}

@@ -15,7 +15,7 @@ namespace SelsaRen.Decrypt.Extensions
         {
             return new SqlConnectionStringBuilder(server.ConnectionString)
             {
-                InitialCatalog = dbName
+                InitialCatalog = dbName ?? ""
             }.ConnectionString;
         }
         public static string GetConnectionString(this MsSQLConnectionInfo server, DbDescription db=null)

@@ -5,8 +5,8 @@ namespace SelsaRen.Decrypt.Helpers
     internal class CommentsHelper
     {
         /// <summary>
-        /// Emits a single-line T-SQL "--" comment. CRLF pairs are removed so the text cannot run
-        /// onto an uncommented line, but a lone CR or LF is left in place.
+        /// Emits a single-line T-SQL "--" comment. Every CR and LF is removed so the text cannot run
+        /// onto an uncommented line.
         /// </summary>
         public static string GetComment(string commentText)
         {
@@ -15,7 +15,7 @@ namespace SelsaRen.Decrypt.Helpers
                 throw new System.ArgumentNullException("commentText");
             }
             StringBuilder stringBuilder = new StringBuilder();
-            stringBuilder.AppendFormat("-- {0}\r\n", commentText.Replace("\r\n", string.Empty));
+            stringBuilder.AppendFormat("-- {0}\r\n", commentText.Replace("\r", string.Empty).Replace("\n", string.Empty));
             return stringBuilder.ToString();
         }
         public static string GetCommentAndPrint(string text)
