@@ -11,6 +11,7 @@ using SelsaRen.Decrypt.Classes.Helpers;
 using SelsaRen.Decrypt.Controls;
 using SelsaRen.Decrypt.Extensions;
 using SelsaRen.Decrypt.Helpers;
+using SelsaRen.Decrypt.UI.Forms;
 using Xunit;
 
 namespace SelsaRen.Tests
@@ -25,8 +26,8 @@ namespace SelsaRen.Tests
         {
             var database = new DbDescription { Name = "Sales]", ServerVersion = 90 };
 
-            new BackupHelper(database) { BackupPath = @"C:\Back'ups\" }.BackupScript(database, out string toDevice, out string restoreDevice);
-            new BackupHelper(database) { BackupPath = string.Empty }.BackupScript(database, out string toDisk, out string restoreDisk);
+            Assert.True(new BackupHelper(database) { BackupPath = @"C:\Back'ups\" }.BackupScript(database, out string toDevice, out string restoreDevice));
+            Assert.True(new BackupHelper(database) { BackupPath = string.Empty }.BackupScript(database, out string toDisk, out string restoreDisk));
 
             Assert.Contains("EXEC sp_addumpdevice @devtype = 'disk', @logicalname = 'ZenvoLiaBackup_Sales", toDevice);
             Assert.Contains(@"@physicalname = 'C:\Back''ups\ZenvoLiaBackup_Sales", toDevice);
@@ -37,6 +38,13 @@ namespace SelsaRen.Tests
             Assert.Contains("\tTO DISK = 'ZenvoLiaBackup_Sales", toDisk);
             Assert.Contains("-- Restoring database [Sales]]\r\nPrint 'Restoring database [Sales]]'\r\n", restoreDisk);
             Assert.EndsWith("DROP TABLE #error_status\r\nGO\r\n", restoreDisk);
+
+            foreach (var (name, device) in new[] { ("a\"b", "ZenvoLiaBackup_ab_"), ("\"Q\"", "ZenvoLiaBackup_Q_") })
+            {
+                var quoted = new DbDescription { Name = name, ServerVersion = 90 };
+                new BackupHelper(quoted) { BackupPath = string.Empty }.BackupScript(quoted, out string quotedBackup, out _);
+                Assert.Contains("\tTO DISK = '" + device, quotedBackup);
+            }
         }
 
         [Fact]
@@ -44,9 +52,12 @@ namespace SelsaRen.Tests
         {
             Assert.Equal("a-b}c{d'e@f&g^h%i;", FileHelper.EncodeFileName("a:b>c<d\"e\\f/g|h*i?"));
             Assert.Equal("file.txt", FileHelper.ExtractFileName(@"C:\dir\file.txt"));
+            Assert.Equal("file.sql", FileHelper.ExtractFileName(@"\file.sql"));
             Assert.Equal(@"C:\dir", FileHelper.ExtractFilePath(@"C:\dir\file.txt"));
             Assert.Equal(string.Empty, FileHelper.ExtractFilePath("file.txt"));
             Assert.Equal(@"C:\...\file.txt", FileHelper.GetFilePathForMenu(@"C:\a\bb\cc\dd\file.txt", 15));
+            Assert.Equal(@"C:\...\b1\c2\file.txt", FileHelper.GetFilePathForMenu(@"C:\aaaaaaaaaaaaaaaaaaaa\b1\c2\file.txt", 30));
+            Assert.Equal(@"C:\...\b\c\d\f.txt", FileHelper.GetFilePathForMenu(@"C:\aaaaaaaaaaaaaaaaaaaa\b\c\d\f.txt", 30));
             Assert.Equal("name", FileHelper.Dequote("\"name\""));
             Assert.Throws<ArgumentException>(() => FileHelper.GetFilePathForMenu("x", 0));
         }
@@ -56,13 +67,58 @@ namespace SelsaRen.Tests
         {
             string file = Path.Combine(TestFiles.NewFolder(), "results.txt");
 
-            ExecutionResultsReporter.SaveResults(new[] { new SqlServerMessage { Message = "one" }, new SqlServerMessage { Message = "two" } }, file);
+            ExecutionResultsReporter.SaveResults(Messages("one", "two"), file);
+            Assert.Equal("one" + Environment.NewLine + "two", File.ReadAllText(file));
 
-            Assert.Equal("onetwo" + Environment.NewLine, File.ReadAllText(file));
+            ExecutionResultsReporter.SaveResults(Messages("one", "two", "three"), file);
+            Assert.Equal(string.Join(Environment.NewLine, "one", "two", "three"), File.ReadAllText(file));
+
             Assert.Equal("Text file (*.txt)|*.txt|Word document (*.docx)|*.docx|Web page (*.html)|*.html|PDF (*.pdf)|*.pdf",
                 ExecutionResultsReporter.GetSaveDialogFilter());
             Assert.True(ExecutionResultsReporter.IsExtensionValid("a.pdf"));
             Assert.False(ExecutionResultsReporter.IsExtensionValid("a.TXT"));
+        }
+
+        private static SqlServerMessage[] Messages(params string[] texts)
+        {
+            return texts.Select(text => new SqlServerMessage { Message = text }).ToArray();
+        }
+
+        [Fact]
+        public void ResultsDialogShowsEachMessageOnItsOwnLine()
+        {
+            foreach (string[] texts in new[] { new[] { "one", "two" }, new[] { "one", "two", "three" } })
+            {
+                using (var form = new DecryptionResultsForm(Messages(texts)))
+                {
+                    Assert.Equal(string.Join(Environment.NewLine, texts), form.Controls.Find("reMessages", true)[0].Text);
+                }
+            }
+        }
+
+        [Fact]
+        public void ResultsFileStampUsesTheTwentyFourHourClock()
+        {
+            // Local hours twelve hours apart: one of them is always 0 or past 12, where a
+            // 12-hour clock differs.
+            try
+            {
+                foreach (string zone in new[] { "UTC", "Etc/GMT-12" })
+                {
+                    Environment.SetEnvironmentVariable("TZ", zone);
+                    TimeZoneInfo.ClearCachedData();
+
+                    DateTime stamp = DateTime.ParseExact(DecryptionResultsForm.GetFormattedDateTimeStamp, "yyyyMMdd_HH-mm-ss",
+                        System.Globalization.CultureInfo.InvariantCulture);
+
+                    Assert.InRange(DateTime.Now - stamp, TimeSpan.Zero, TimeSpan.FromSeconds(5));
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", null);
+                TimeZoneInfo.ClearCachedData();
+            }
         }
 
         [Fact]

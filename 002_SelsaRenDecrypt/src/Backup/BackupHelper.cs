@@ -42,8 +42,7 @@ namespace SelsaRen.Decrypt.Backup
             }
         }
         /// <summary>
-        /// Always returns false because completed is never set; callers should use the two out
-        /// scripts rather than the result.
+        /// Returns true once both scripts are built.
         /// </summary>
         public bool BackupScript(DbDescription database, out string scriptBackup, out string scriptRestore)
         {
@@ -118,6 +117,7 @@ namespace SelsaRen.Decrypt.Backup
 
             scriptBackup = backup.ToString();
             scriptRestore = restore.ToString();
+            completed = true;
 
             return completed;
         }
@@ -157,7 +157,7 @@ namespace SelsaRen.Decrypt.Backup
             diskSB.Replace(@":", string.Empty);
             diskSB.Replace(@";", string.Empty);
             diskSB.Replace(@"'", string.Empty);
-            diskSB.Replace(@"""""", string.Empty);
+            diskSB.Replace(@"""", string.Empty);
             diskSB.Replace(@"~", string.Empty);
             diskSB.Replace(@");", string.Empty);
             diskSB.Replace(@"(", string.Empty);

@@ -38,7 +38,7 @@ namespace SelsaRen.Decrypt.Helpers
                 return;
             }
             ExecutionResultsReporter.SaveResults((from m in msgs
-                                                  select m.Message).Aggregate((string x, string y) => x = x + y + Environment.NewLine), filePath);
+                                                  select m.Message).Aggregate((string x, string y) => x = x + Environment.NewLine + y), filePath);
         }
         /// <summary>
         /// Uses a throwaway simple-view RichEditControl only as a document model for the export.

@@ -39,7 +39,7 @@ namespace SelsaRen.Decrypt.Classes.Helpers
                 return string.Empty;
             }
             int num = fullFileName.Length - 1;
-            int num2 = fullFileName.LastIndexOf("\\", num, num);
+            int num2 = fullFileName.LastIndexOf("\\", num, num + 1);
             if (num2 == -1)
             {
                 return fullFileName;
@@ -119,16 +119,16 @@ namespace SelsaRen.Decrypt.Classes.Helpers
             if (num <= array.Length - 2)
             {
                 stringBuilder.Append("...\\");
-                // Walks backwards from the folder nearest the file, but appends in that order. Any
-                // folders added here therefore appear reversed relative to the real path.
+                // Walks backwards from the folder nearest the file, inserting each folder after
+                // the marker, so the folders added here keep their order in the real path.
+                int insertAt = stringBuilder.Length;
                 for (int j = array.Length - 2; j > num; j--)
                 {
                     if (stringBuilder.Length + array[j].Length + 1 + length >= maxLength)
                     {
                         break;
                     }
-                    stringBuilder.Append(array[j]);
-                    stringBuilder.Append('\\');
+                    stringBuilder.Insert(insertAt, array[j] + "\\");
                 }
             }
             // The last segment is appended even if it alone exceeds maxLength.

@@ -37,14 +37,13 @@ namespace SelsaRen.Decrypt.UI.Forms
         /// </summary>
         public DecryptionResultsForm(IEnumerable<SqlServerMessage> messages)
         : this(messages.Select(m => m.Message)
-                .Aggregate((x,y) => x+= y + Environment.NewLine))
+                .Aggregate((x,y) => x+= Environment.NewLine + y))
         { }       
 
         internal static string GetFormattedDateTimeStamp
         {
-            // The hh pattern is a 12-hour clock with no AM/PM marker, so 03:00 and 15:00 produce
-            // the same stamp.
-            get { return DateTime.Now.ToString("yyyyMMdd_hh-mm-ss") ?? ""; }
+            // The HH pattern is a 24-hour clock, so 03:00 and 15:00 give different stamps.
+            get { return DateTime.Now.ToString("yyyyMMdd_HH-mm-ss") ?? ""; }
         }
 
         public void SaveResults()
