@@ -118,6 +118,39 @@ namespace SelsaRen.Tests
         }
 
         [Fact]
+        public void RestoredFilterReplacesTheOnlyCheckedKindWithALaterOne()
+        {
+            string file = Path.Combine(TestFiles.NewFolder(), "filter.xml");
+            foreach (string box in new[] { "cbDdlTriggers", "cbDmlTriggers", "cbFunctions", "cbProcedures" })
+            {
+                Box(box).Checked = false;
+            }
+            XtraFileDialog.TestFileName = file;
+            Click("btnSaveFilter");
+            Box("cbDdlTriggers").Checked = true;
+            Box("cbViews").Checked = false;
+
+            m_answer = DialogResult.No;
+            XtraFileDialog.TestFileName = file;
+            Click("btnOpenFilter");
+
+            Assert.True(Box("cbViews").Checked);
+            Assert.False(Box("cbDdlTriggers").Checked);
+
+            Box("cbDdlTriggers").Checked = true;
+            Box("cbViews").Checked = false;
+            m_filter.SetNewProjectValues(new Project
+            {
+                IsProjectFile = true,
+                ObjectFilterValues = new ObjectFilterValues { DdlTriggers = false, DmlTriggers = false, Functions = false, Procedures = false }
+            });
+
+            Assert.True(Box("cbViews").Checked);
+            Assert.False(Box("cbDdlTriggers").Checked);
+            Assert.Single(m_questions);
+        }
+
+        [Fact]
         public void ClearResetsTheBoxesToWhatIsLoaded()
         {
             Box("cbViews").Checked = false;

@@ -89,12 +89,17 @@ namespace SelsaRen.Tests
         }
 
         [Fact]
-        public void CancelledSaveWritesNothing()
+        public void CancelledOrFailedSaveReportsNoFile()
         {
             XtraFileDialog.TestFileName = string.Empty;
 
             Click("btnSave");
 
+            Assert.Null(m_message);
+
+            XtraFileDialog.TestFileName = Path.Combine(TestFiles.NewFolder(), "missing", "results.txt");
+
+            Assert.ThrowsAny<IOException>(() => Click("btnSave"));
             Assert.Null(m_message);
         }
 

@@ -238,6 +238,11 @@ namespace SelsaRen.Decrypt.Controls
         /// set, opening a file first asks whether to save.
         /// </summary>
         private bool m_edited;
+        /// <summary>
+        /// Set while a whole filter is put into the boxes, so the at-least-one rules don't act on
+        /// the half-set state between two boxes.
+        /// </summary>
+        private bool m_restoring;
 
 		#region Methods
 
@@ -245,15 +250,19 @@ namespace SelsaRen.Decrypt.Controls
         {
             if (m_edited)
             {
-                // Cancel leaves the current filter and aborts the open. Yes saves without
-                // recording the save path, because the default argument is false.
+                // Cancel leaves the current filter and aborts the open, and so does a save that is
+                // cancelled or fails. Yes saves without recording the save path, because the
+                // default argument is false.
                 DialogResult result = MetroMessage.Question(this, Resources.SaveFilterChangesQuestion, MessageBoxButtons.YesNoCancel);
                 switch (result)
                 {
                     case DialogResult.Cancel:
                         return;
                     case DialogResult.Yes:
-                        SaveFilter();
+                        if (!SaveFilter())
+                        {
+                            return;
+                        }
                         m_edited = false;
                         break;
                     case DialogResult.No:
@@ -280,6 +289,7 @@ namespace SelsaRen.Decrypt.Controls
 			{
 				objectFilterSettings.Load(openDialog.FileName);
 
+				m_restoring = true;
 				EncryptedChecked = objectFilterSettings.ObjectFilterValues.Encrypted;
                 // Each loaded value is ANDed with the loaded state. A filter file therefore never
                 // checks a kind the project has not loaded. For example, a file with Views true
@@ -290,6 +300,7 @@ namespace SelsaRen.Decrypt.Controls
 				ProceduresNode = ProceduresIsLoaded && objectFilterSettings.ObjectFilterValues.Procedures;
 				FunctionsNode = FunctionsIsLoaded && objectFilterSettings.ObjectFilterValues.Functions;
 				ViewsNode = ViewsIsLoaded && objectFilterSettings.ObjectFilterValues.Views;
+				m_restoring = false;
 
 				// One final event sends the combined state after all the boxes are set.
 				OnFilterStateChanged(ObjectFilterEventArgs);
@@ -305,11 +316,17 @@ namespace SelsaRen.Decrypt.Controls
 		{
             // Only the explicit Save button stores the folder in the settings. A save made from
             // the Open prompt does not.
-            SaveFilter(true);
-            m_edited = false;
+            if (SaveFilter(true))
+            {
+                m_edited = false;
+            }
         }
 
-		private void SaveFilter(bool savePath = false)
+		/// <summary>
+		/// Returns true once the filter is written; false when the dialog is cancelled or the
+		/// write fails.
+		/// </summary>
+		private bool SaveFilter(bool savePath = false)
         {
             using var saveFileDialog = new XtraSaveFileDialog
             {
@@ -321,7 +338,7 @@ namespace SelsaRen.Decrypt.Controls
 
             if (saveFileDialog.ShowDialog(this) != DialogResult.OK)
             {
-                return;
+                return false;
             }
 
             ObjectFilterValues objectFilterValues = new ObjectFilterValues
@@ -346,14 +363,15 @@ namespace SelsaRen.Decrypt.Controls
             {
                 Logger.Error("Cannot save object filter settings\r\n{0}", exception);
                 MetroMessage.Warning(this, string.Format(Resources.CantSaveFilter, exception.Message));
+                return false;
             }
 
-            // This runs even if the save above failed, because the catch does not return.
             if (savePath)
             {
-                Settings.Instance.LastObjectFilterSavePath = saveFileDialog.InitialDirectory;
+                Settings.Instance.LastObjectFilterSavePath = System.IO.Path.GetDirectoryName(saveFileDialog.FileName);
                 Settings.Instance.Save();
             }
+            return true;
 		}
 
 		private void btntClearFilter_Click(object sender, EventArgs e)
@@ -452,7 +470,7 @@ namespace SelsaRen.Decrypt.Controls
 						node.Checked = false;
 					}
 				}
-				else if (!DdlTriggersNode && !DmlTriggersNode && !ViewsNode && !ProceduresNode && !FunctionsNode)
+				else if (!m_restoring && !DdlTriggersNode && !DmlTriggersNode && !ViewsNode && !ProceduresNode && !FunctionsNode)
                 {
                     // Rechecking re-enters the handler. The kind is already loaded, so that pass
                     // goes to the final branch and raises FilterStateChanged.
@@ -519,6 +537,7 @@ namespace SelsaRen.Decrypt.Controls
         {
             // A project opened from a file restores its saved filter. Otherwise the defaults
             // stored in Settings are used.
+            m_restoring = true;
             if (Project is { IsProjectFile: true })
             {
                 // This must come before the check box assignments. Each assignment can fire a
@@ -545,6 +564,7 @@ namespace SelsaRen.Decrypt.Controls
                 NotEncryptedChecked = Settings.Instance.Project.ObjectFilterValues.NotEncrypted;
                 EncryptedChecked = Settings.Instance.Project.ObjectFilterValues.Encrypted;
             }
+            m_restoring = false;
         }
 
         /// <summary>
@@ -602,7 +622,7 @@ namespace SelsaRen.Decrypt.Controls
 					node.Checked = false;
 				}
 			}
-            else if (!EncryptedChecked && (Project.LoadEncryptedOnly || !NotEncryptedChecked))
+            else if (!m_restoring && !EncryptedChecked && (Project.LoadEncryptedOnly || !NotEncryptedChecked))
             {
                 MetroMessage.Info(this, Resources.AtLeastOneEncryptionStateMustBeChecked);
                 // Rechecking re-enters the handler, which then raises FilterStateChanged through

@@ -32,10 +32,10 @@ namespace SelsaRen.Decrypt.Helpers
         }
         public void Save(T data, string filePath)
         {
-            // Creates any missing directories. A bare file name yields an empty directory name,
-            // which Directory.CreateDirectory rejects.
+            // Creates any missing directories. A bare file name yields an empty directory name:
+            // the file goes to the current directory.
             string directoryName = Path.GetDirectoryName(filePath);
-            if (!Directory.Exists(directoryName))
+            if (!string.IsNullOrEmpty(directoryName) && !Directory.Exists(directoryName))
             {
                 Directory.CreateDirectory(directoryName);
             }

@@ -45,11 +45,14 @@ namespace SelsaRen.Decrypt.Helpers
         /// </summary>
         public static void SaveResults(string messages, string filePath)
         {
-            ExecutionResultsReporter.SaveResults(new RichEditControl
+            using (RichEditControl richEditControl = new RichEditControl
             {
                 ActiveViewType = RichEditViewType.Simple,
                 Text = messages
-            }, filePath);
+            })
+            {
+                ExecutionResultsReporter.SaveResults(richEditControl, filePath);
+            }
         }
         /// <summary>
         /// The extension picks the writer. An extension that is not in this map throws

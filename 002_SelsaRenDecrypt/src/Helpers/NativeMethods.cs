@@ -12,10 +12,12 @@ namespace SelsaRen.Decrypt.Helpers
         public static extern IntPtr ILCreateFromPath([MarshalAs(UnmanagedType.LPTStr)] string pszPath);
         [DllImport("shell32.dll", ExactSpelling = true)]
         public static extern int SHOpenFolderAndSelectItems(IntPtr pidlFolder, uint cidl, [In][MarshalAs(UnmanagedType.LPArray)] IntPtr[] apidl, uint dwFlags);
+        [DllImport("shell32.dll")]
+        public static extern void ILFree(IntPtr pidl);
         /// <summary>
         /// Opens an Explorer window on the folder with the given files selected. Each path is
         /// turned into a shell item ID list first, because SHOpenFolderAndSelectItems takes ID
-        /// lists, not paths.
+        /// lists, not paths. The ID lists are freed afterwards.
         /// </summary>
         public static void OpenFolderAndSelectFiles(string folder, string[] filesToSelect)
         {
@@ -27,27 +29,10 @@ namespace SelsaRen.Decrypt.Helpers
             }
             // The count passed here must equal the length of the array.
             NativeMethods.SHOpenFolderAndSelectItems(pidlFolder, (uint)filesToSelect.Length, array, 0u);
-            NativeMethods.ReleaseComObject(new object[]
+            NativeMethods.ILFree(pidlFolder);
+            foreach (IntPtr pidl in array)
             {
-                pidlFolder
-            });
-            NativeMethods.ReleaseComObject(new object[]
-            {
-                array
-            });
-        }
-        /// <summary>
-        /// Only objects for which Marshal.IsComObject is true are released. Nulls and other values
-        /// are skipped.
-        /// </summary>
-        private static void ReleaseComObject(params object[] comObjs)
-        {
-            foreach (object obj in comObjs)
-            {
-                if (obj != null && Marshal.IsComObject(obj))
-                {
-                    Marshal.ReleaseComObject(obj);
-                }
+                NativeMethods.ILFree(pidl);
             }
         }
         /// <summary>

@@ -60,19 +60,17 @@ namespace SelsaRen.Decrypt.UI.Forms
                 Filter = ExecutionResultsReporter.GetSaveDialogFilter()
             };
 
-            saveResultsDialog.FileName = $"Execution_results_{GetFormattedDateTimeStamp}";
+            saveResultsDialog.FileName = filePath;
 
 
-            // Cancelling the dialog returns before anything is written.
+            // Cancelling the dialog returns before anything is written; the success message
+            // follows the write.
             if (saveResultsDialog.ShowDialog() == DialogResult.OK)
             {
+                ExecutionResultsReporter.SaveResults(reMessages, saveResultsDialog.FileName);
                 MetroMessage.Info(this,
                     string.Format(Properties.Resources.FileCreatedSuccessfully, saveResultsDialog.FileName));
             }
-            else
-                return;
-
-            ExecutionResultsReporter.SaveResults(reMessages, saveResultsDialog.FileName);
         }
 
         private void btnClose_Click(object sender, EventArgs e)
