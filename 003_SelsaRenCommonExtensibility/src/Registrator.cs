@@ -697,7 +697,7 @@ namespace SelsaRen.Common.Extensibility
                     stubDirPath = Path.Combine(hostExtensionsDir, "SelsaRen\\SelsaRenStub");
                     // addin
                     addinDestDir = Path.Combine(hostExtensionsDir, "SelsaRen", s_installDirName, GetPathLastPart(s_addinPkgDefPath));
-                    addinDirPath = Path.GetDirectoryName(addinDestDir);
+                    addinDirPath = Path.Combine(hostExtensionsDir, "SelsaRen", s_installDirName);
 
                     stubDllPath = GetPathLastPart(s_stubDllPath);
                     // The path of the stub inside the shared Program Files folder. The pkgdef
@@ -995,7 +995,11 @@ namespace SelsaRen.Common.Extensibility
                 Regex patern = new Regex("\"CodeBase\" *= *\"[^\"]*\"");
                 Match match = patern.Match(fileData);
                 string newMatch = "\"CodeBase\"=\"" + newValue + "\"";
-                File.WriteAllText(pkgDefFilePath, fileData.Replace(match.Value, newMatch));
+                // A pkgdef without a CodeBase entry is left as it is.
+                if (match.Success)
+                {
+                    File.WriteAllText(pkgDefFilePath, fileData.Replace(match.Value, newMatch));
+                }
             }
         }
 
@@ -1056,8 +1060,8 @@ namespace SelsaRen.Common.Extensibility
         /// <summary>
         /// Tries sources in order, and the first value found wins: version-specific helpers, then
         /// the current user's registry, then the .DEFAULT user's registry, then a fixed folder for
-        /// SSMS 13.0, then the StubExePath in HKLM. Returns null when none of them match or on any
-        /// exception.
+        /// SSMS 13.0, then, for SSMS, the StubExePath in HKLM. Returns null when none of them match
+        /// or on any exception.
         /// </summary>
         private static string GetHostInstallLocation(Host host, string ssmsVersionNumber)
         {
@@ -1138,7 +1142,7 @@ namespace SelsaRen.Common.Extensibility
                     }
                 }
 
-                if (locationObj == null || ssmsRegConfigKey == null)
+                if (host == Host.SSMS && (locationObj == null || ssmsRegConfigKey == null))
                 {
                     regUserKey = null;
                     ssmsRegConfigKey = null;
@@ -1355,9 +1359,9 @@ namespace SelsaRen.Common.Extensibility
         }
         private static void DeployPkgDefFile()
         {
-            // A relative path is resolved against the current working directory, not the
-            // executable's folder.
-            using (StreamWriter writer = File.CreateText(string.Format("{0}.pkgdef", s_addinName.Replace(" ", "."))))
+            // Written beside this executable, in the folder that the LookInFolders entry and the
+            // ssms.pkgdef search path name.
+            using (StreamWriter writer = File.CreateText(Path.Combine(XML_FILE_PATH_PKGDEF, string.Format("{0}.pkgdef", s_addinName.Replace(" ", ".")))))
             {
                 writer.Write(string.Format(@"[$RootKey$\AutomationOptions\LookInFolders]" + "\r\n" + @"""{0}""=""""", XML_FILE_PATH_PKGDEF));
             }
@@ -1514,7 +1518,9 @@ namespace SelsaRen.Common.Extensibility
         {
             if (s_loggingAsm == null)
             {
-                s_loggingAsm = LoadAssembly("SelsaRen.Common.Logging.dll");
+                // Loaded directly, not through LoadAssembly, whose failure is logged and would
+                // come back here.
+                s_loggingAsm = Assembly.Load(File.ReadAllBytes("SelsaRen.Common.Logging.dll"));
             }
             s_LoggerType = s_loggingAsm.GetType("SelsaRen.Common.Logging.Logger");
             if (!s_LoggerType.GetProperty("LogFileName").GetValue(null, null).ToString().Equals(s_logFileName))

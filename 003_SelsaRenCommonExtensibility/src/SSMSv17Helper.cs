@@ -20,13 +20,10 @@ namespace SelsaRen.Common.Extensibility
                 // is built per OS bitness.
                 string ssmsRegConfigKey = $@"Software\{(Environment.Is64BitOperatingSystem ? @"WOW6432Node\" : String.Empty)}Microsoft\AppEnv\14.0\Apps\ssms_14.0";
                 object ssmsInstallLocation = null;
-                RegistryKey regLocalmachine = null;
-                RegistryKey ssmsRegKey = null;
-
-                regLocalmachine = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default);
+                using RegistryKey regLocalmachine = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default);
+                using RegistryKey ssmsRegKey = regLocalmachine?.OpenSubKey(ssmsRegConfigKey);
                 if (regLocalmachine != null)
                 {
-                    ssmsRegKey = regLocalmachine.OpenSubKey(ssmsRegConfigKey);
                     if (ssmsRegKey != null)
                     {
                         ssmsInstallLocation = ssmsRegKey.GetValue("StubExePath");

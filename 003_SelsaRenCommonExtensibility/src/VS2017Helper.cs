@@ -22,8 +22,6 @@ namespace SelsaRen.Common.Extensibility
 
         public static string GetVS2017InstallPath()
         {
-            // Throws if GetQuery returns null, which happens on any COM error other than
-            // class-not-registered.
             IEnumSetupInstances enumInstances = ((ISetupConfiguration2)GetQuery()).EnumAllInstances();
             string vsInstallationPath = string.Empty;
             int fetched;
@@ -69,7 +67,7 @@ namespace SelsaRen.Common.Extensibility
                     return configuration;
                 }
 
-                return null;
+                throw;
             }
         }
     }

@@ -71,6 +71,18 @@ namespace SelsaRen.Tests
         }
 
         [Fact]
+        public void Ssms12InstallFromAnotherFolderWritesLookInFoldersBesideTheInstaller()
+        {
+            string host = RegisterHost("SQL Server Management Studio", "12.0");
+            File.WriteAllText(Path.Combine(host, "ssms.pkgdef"), "[$RootKey$]\r\n\"PkgDefSearchPath\"=\"\"\r\n");
+
+            TestFiles.RunMono(Path.Combine(m_installFolder, "Registrator.exe"), m_root, "ide=ssms", "ver=12.0", "dll=Addin.dll",
+                "name=Decrypt Tool", "desc=Decrypts objects", "classname=SelsaRen.Decrypt.Addin.Addin");
+
+            Assert.Contains(m_installFolder, File.ReadAllText(Path.Combine(m_installFolder, "Decrypt.Tool.pkgdef")));
+        }
+
+        [Fact]
         public void Vs14InstallCopiesPackagesAndRunsDevenvAndUninstallRemovesThem()
         {
             string host = RegisterHost("VisualStudio", "14.0");
@@ -93,6 +105,45 @@ namespace SelsaRen.Tests
             Assert.False(File.Exists(packagePkgdef));
             Assert.False(File.Exists(stubPkgdef));
             Assert.Equal(3, File.ReadAllLines(Path.Combine(host, "devenv.log")).Length);
+        }
+
+        [Fact]
+        public void VsUninstallWithoutPkgLeavesOtherAddinsInPlace()
+        {
+            string host = RegisterHost("VisualStudio", "14.0");
+            string otherPkgdef = Path.Combine(host, "Extensions", "SelsaRen", "Other", "Other.pkgdef");
+            Directory.CreateDirectory(Path.GetDirectoryName(otherPkgdef));
+            File.WriteAllText(otherPkgdef, "other add-in");
+            File.Copy(Path.Combine(TestFiles.Output("stubs/Devenv"), "devenv.exe"), Path.Combine(host, "devenv.exe"));
+            Run("ide=vs", "ver=14.0", "dll=Addin.dll", "pkg=SelsaRen.ZenvoLia_Package.pkgdef", "name=Decrypt", "applog=" + m_logName);
+
+            Run("op=u", "ide=vs", "ver=14.0", "name=Decrypt", "applog=" + m_logName);
+
+            Assert.True(File.Exists(otherPkgdef));
+            Assert.False(Directory.Exists(Path.Combine(host, "Extensions", "SelsaRen", "Decrypt")));
+        }
+
+        [Fact]
+        public void VsWithoutItsConfigKeyIsNotInstalledIntoSsms()
+        {
+            string ssms = Path.Combine(m_root, "ssms13");
+            Directory.CreateDirectory(Path.Combine(ssms, "Extensions"));
+            string appKey = $@"Software\{(Environment.Is64BitOperatingSystem ? @"WOW6432Node\" : string.Empty)}Microsoft\AppEnv\14.0\Apps\ssms_13.0";
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(appKey))
+            {
+                key.SetValue("StubExePath", Path.Combine(ssms, "Ssms.exe"));
+            }
+            try
+            {
+                Run("ide=vs", "ver=12.0", "dll=Addin.dll", "pkg=SelsaRen.ZenvoLia_Package.pkgdef", "name=Decrypt", "applog=" + m_logName);
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(appKey);
+            }
+
+            Assert.Contains("VS(12.0) hostIntallDir is not found", File.ReadAllText(Log));
+            Assert.Empty(Directory.GetFileSystemEntries(Path.Combine(ssms, "Extensions")));
         }
 
         [Fact]
