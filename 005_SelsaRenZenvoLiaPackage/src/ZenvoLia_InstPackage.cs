@@ -88,7 +88,8 @@ namespace SelsaRen.ZenvoLia_Package
         {
             loader.QueryCloseLoader(out canClose);
 
-            return base.QueryClose(out canClose);
+            // The base class is asked only when the loader lets the shell close.
+            return canClose ? base.QueryClose(out canClose) : VSConstants.S_OK;
         }
 
         #region ILocalServiceProvider Members
