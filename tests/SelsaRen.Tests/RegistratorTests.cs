@@ -19,11 +19,11 @@ namespace SelsaRen.Tests
         {
             m_installFolder = Path.Combine(m_root, "Decrypt");
             Directory.CreateDirectory(m_installFolder);
-            foreach (string file in Directory.GetFiles(TestFiles.Output("003_SelsaRenCommonExtensibility")))
+            foreach (string file in Directory.GetFiles(TestFiles.Output("SelsaRen.Common.Extensibility")))
             {
                 File.Copy(file, Path.Combine(m_installFolder, Path.GetFileName(file)));
             }
-            File.Copy(Path.Combine(TestFiles.RepoRoot, "005_SelsaRenZenvoLiaPackage", "SelsaRen.ZenvoLia_Package.pkgdef"),
+            File.Copy(Path.Combine(TestFiles.RepoRoot, "SelsaRen.ZenvoLia_Package", "SelsaRen.ZenvoLia_Package.pkgdef"),
                 Path.Combine(m_installFolder, "SelsaRen.ZenvoLia_Package.pkgdef"));
             File.WriteAllText(Path.Combine(m_installFolder, "Addin.dll"), "add-in");
         }
