@@ -27,7 +27,7 @@ namespace SelsaRen.Decrypt.Addin
             /// <summary>
             /// Value of the current theme
             /// </summary>
-            public string Theme { get; set; } = "Visual Studio 2013 Dark";
+            public string Theme { get; set; } = THEME_VS_DARK;
 
             /// <summary>
             /// Class constructor

@@ -52,7 +52,7 @@ namespace SelsaRen.Decrypt.Backup
             string dbName = database.Name;
             // The #error_status temp table is created here and dropped at the end of the restore
             // script, so both scripts must run on the same connection.
-            backup.Append("\r\nIF EXISTS(SELECT * FROM tempdb..sysobjects WHERE id=OBJECT_ID('tempdb..#error_status'))\r\nBEGIN\r\n\tDROP TABLE #error_status\r\nEND\r\nGO\r\nCREATE TABLE #error_status (has_error int)\r\nGO\r\n");
+            backup.Append(SqlHelper.ErrorHandlingBegin);
 
             backup.Append(GetKillScript(dbName));
             backup.Append(GetSwitchToSingleUserScript(dbName));
@@ -88,11 +88,11 @@ namespace SelsaRen.Decrypt.Backup
             // NOEXEC ON makes the server skip every later batch on this connection after a failed
             // backup.
             backup.Append("IF @@ERROR <> 0\r\n\tSET NOEXEC ON\r\n");
-            backup.Append("GO\r\n");
-            restore.AppendFormat(@"USE master{0}{1}", "\r\n", "GO\r\n");
+            backup.Append(SqlHelper.Go);
+            restore.AppendFormat(@"USE master{0}{1}", SqlHelper.CR, SqlHelper.Go);
             // A restore happens only if some row exists in #error_status; nothing in these scripts
             // inserts such a row.
-            restore.Append("IF EXISTS(SELECT * FROM #error_status)\r\n");
+            restore.Append(SqlHelper.ErrorHandlingCheck);
             restore.Append("BEGIN\r\n");
             restore.Append(CommentsHelper.GetCommentAndPrint(@"Restoring database [" + dbName + @"]"));
             restore.AppendFormat("\tRESTORE DATABASE {0}\r\n", SqlHelper.SquareQuoted(dbName));
@@ -107,13 +107,13 @@ namespace SelsaRen.Decrypt.Backup
             }
 
             restore.Append("END\r\n");
-            restore.Append("GO\r\n");
+            restore.Append(SqlHelper.Go);
             // Multi-user mode is set after the restore block so that a database left in
             // single-user mode is reopened whether or not a restore took place.
             restore.Append(GetSwitchToMultiUserScript(dbName));
 
-            restore.Append("DROP TABLE #error_status\r\n");
-            restore.Append("GO\r\n");
+            restore.Append(SqlHelper.ErrorHandlingEnd);
+            restore.Append(SqlHelper.Go);
 
             scriptBackup = backup.ToString();
             scriptRestore = restore.ToString();
@@ -179,7 +179,7 @@ namespace SelsaRen.Decrypt.Backup
                     "EXEC sp_addumpdevice @devtype = 'disk', @logicalname = '{0}', @physicalname = '{1}\\{0}.bak'\r\n",
                     diskName, BackupPath.TrimEnd(@"\".ToCharArray()).Replace("'", "''"));
 
-                script.Append("\r\nGO\r\n\r\n");
+                script.Append(SqlHelper.Delimiter);
             }
 
             return script.ToString();
@@ -213,7 +213,7 @@ namespace SelsaRen.Decrypt.Backup
             script.Append("END\r\n");
             script.Append("'\r\n");
 
-            script.Append("\r\nGO\r\n\r\n");
+            script.Append(SqlHelper.Delimiter);
             return script.ToString();
         }
 
@@ -234,7 +234,7 @@ namespace SelsaRen.Decrypt.Backup
             script.Append("\tSET MULTI_USER\r\n");
             script.Append("\tWITH ROLLBACK IMMEDIATE\r\n");
 
-            script.Append("\r\nGO\r\n\r\n");
+            script.Append(SqlHelper.Delimiter);
             return script.ToString();
         }
 
@@ -250,7 +250,7 @@ namespace SelsaRen.Decrypt.Backup
             script.Append("\tSET SINGLE_USER\r\n");
             script.Append("\tWITH ROLLBACK IMMEDIATE\r\n");
 
-            script.Append("\r\nGO\r\n\r\n");
+            script.Append(SqlHelper.Delimiter);
             return script.ToString();
         }
     }
