@@ -456,7 +456,7 @@ namespace SelsaRen.Common.Extensibility
             string dllPath = string.Empty;
             Guid pkgGuid;
             string currentDllPath;
-            string dllType = null, dllHost = null, dllhostVersion = null;
+            string dllType = null, dllHost = null, dllHostVersion = null;
             // Scans only the top level of dirPath. Files that fail to load or inspect are skipped
             // silently. The first match in Directory.GetFiles order wins.
             string[] allFilesFromDir = Directory.GetFiles(dirPath);
@@ -468,11 +468,11 @@ namespace SelsaRen.Common.Extensibility
                     try
                     {
                         currentDllPath = allFilesFromDir[i];
-                        if (currentDllPath.EndsWith(".dll") && GetPkgDllInfo(currentDllPath, out dllHost, out dllhostVersion, out dllType, out pkgGuid))
+                        if (currentDllPath.EndsWith(".dll") && GetPkgDllInfo(currentDllPath, out dllHost, out dllHostVersion, out dllType, out pkgGuid))
                         {
                             if (dllType.ToLower().Equals(dllTypeString.ToLower())
                                 && dllHost.ToLower().Equals(host.ToLower())
-                                && dllhostVersion.Contains(hostVersion))
+                                && dllHostVersion.Contains(hostVersion))
                             {
                                 dllPath = currentDllPath;
                                 packageGuid = pkgGuid;
@@ -495,13 +495,13 @@ namespace SelsaRen.Common.Extensibility
         private static string GetPkgDefPath(string pkgDefDirPath, Guid pkgGuid)
         {
             string pkgDefPath = string.Empty;
-            Guid guidStrFromPkgdef;
+            Guid guidFromPkgdef;
             string currentPkgDefPath;
 
             // Every .pkgdef in the folder is parsed. Files whose Package value is missing or not a
             // valid Guid are skipped, and the first equal Guid wins.
             string[] allFilesFromDir = Directory.GetFiles(pkgDefDirPath);
-            string pkdefGuidStr;
+            string pkgdefGuidStr;
             if (allFilesFromDir != null)
             {
                 for (int i = 0; i < allFilesFromDir.Length; i++)
@@ -511,11 +511,11 @@ namespace SelsaRen.Common.Extensibility
                         currentPkgDefPath = allFilesFromDir[i];
                         if (currentPkgDefPath.EndsWith(".pkgdef"))
                         {
-                            pkdefGuidStr = GetGUIDStringFromPkgDef(currentPkgDefPath);
-                            if (!string.IsNullOrEmpty(pkdefGuidStr))
+                            pkgdefGuidStr = GetGUIDStringFromPkgDef(currentPkgDefPath);
+                            if (!string.IsNullOrEmpty(pkgdefGuidStr))
                             {
-                                guidStrFromPkgdef = new Guid(pkdefGuidStr);
-                                if (pkgGuid.Equals(guidStrFromPkgdef))
+                                guidFromPkgdef = new Guid(pkgdefGuidStr);
+                                if (pkgGuid.Equals(guidFromPkgdef))
                                 {
                                     pkgDefPath = currentPkgDefPath;
                                     break;
@@ -641,10 +641,10 @@ namespace SelsaRen.Common.Extensibility
             string addinDirPath = string.Empty;
             string addinDestDir = string.Empty;
             string hostInstallLocation = string.Empty;
-            string addinInstOrUnistMessage = s_isInstall ? "installed" : "uninstalled";
+            string addinInstOrUninstMessage = s_isInstall ? "installed" : "uninstalled";
             #endregion
 
-            string ssmsVersionNum;
+            string hostVersion;
 
             foreach (string versionNumber in s_hostVersionNumberList)
             {
@@ -654,7 +654,7 @@ namespace SelsaRen.Common.Extensibility
                     {
                         // Version numbers missing from the table throw KeyNotFoundException here,
                         // and that version is skipped.
-                        ssmsVersionNum = s_versionNumberToVersion[versionNumber];
+                        hostVersion = s_versionNumberToVersion[versionNumber];
                     }
                     catch (Exception exc)
                     {
@@ -746,7 +746,7 @@ namespace SelsaRen.Common.Extensibility
 
                         //Register Stub pkgdef
                         RegOrUnregExtension(s_isInstall, tempInstalledStubDllPath, stubPkgdefFileInInst, s_host, versionNumber, hostInstallLocation);
-                        LogInfo(string.Format("{0}({1}): Stub is {2}", s_host, versionNumber, addinInstOrUnistMessage));
+                        LogInfo(string.Format("{0}({1}): Stub is {2}", s_host, versionNumber, addinInstOrUninstMessage));
 
                         // Copy Inst pkgdef to extension folder
                         if (Directory.Exists(addinDirPath))
@@ -810,7 +810,7 @@ namespace SelsaRen.Common.Extensibility
                         }
                     }
 
-                    LogInfo(string.Format("{0}({1}): Extension is {2}", s_host, versionNumber, addinInstOrUnistMessage));
+                    LogInfo(string.Format("{0}({1}): Extension is {2}", s_host, versionNumber, addinInstOrUninstMessage));
                     retVal = true;
                 }
                 catch (Exception e)
@@ -839,8 +839,8 @@ namespace SelsaRen.Common.Extensibility
 
             // Matches "InstalledPackages" = "..." with any spacing around '='. Only the first
             // occurrence is used.
-            Regex patern = new Regex("\"" + s_installedPackagesString + "\" *= *\"[^\"]*\"");
-            Match match = patern.Match(configFileContent);
+            Regex pattern = new Regex("\"" + s_installedPackagesString + "\" *= *\"[^\"]*\"");
+            Match match = pattern.Match(configFileContent);
             if (match.Success)
             {
 
@@ -861,14 +861,14 @@ namespace SelsaRen.Common.Extensibility
         /// <summary>
         /// Add/Remove package install directory(pkgdef file) path to config file
         /// </summary>
-        /// <param name="stubDllDirPath"></param>
+        /// <param name="stubDllPath"></param>
         /// <param name="packageInstallDirPath"></param>
         /// <param name="addToFile"></param>
-        private static void AddRemovePackageToConfigFile(string stubDllDirPath, string packageInstallDirPath, bool addToFile)
+        private static void AddRemovePackageToConfigFile(string stubDllPath, string packageInstallDirPath, bool addToFile)
         {
-            string configFileName = GetPathLastPart(stubDllDirPath).Replace(".dll", "") + s_configFileExtension;
-            string stubDllDirPath1 = Path.GetDirectoryName(stubDllDirPath);
-            string configFilePath = Path.Combine(stubDllDirPath1, configFileName);
+            string configFileName = GetPathLastPart(stubDllPath).Replace(".dll", "") + s_configFileExtension;
+            string stubDllDirPath = Path.GetDirectoryName(stubDllPath);
+            string configFilePath = Path.Combine(stubDllDirPath, configFileName);
             string configFileContent;
             string[] allInstalledPackagesFolders;
 
@@ -887,8 +887,8 @@ namespace SelsaRen.Common.Extensibility
             configFileContent = reader.ReadToEnd();
             reader.Close();
 
-            Regex patern = new Regex("\"" + s_installedPackagesString + "\" *= *\"[^\"]*\"");
-            Match match = patern.Match(configFileContent);
+            Regex pattern = new Regex("\"" + s_installedPackagesString + "\" *= *\"[^\"]*\"");
+            Match match = pattern.Match(configFileContent);
             // With no match, Value is empty, so oldClearLine is empty and no entries are carried
             // over.
             string oldClearLine = match.Value.Replace(s_installedPackagesString, "").Replace("\"", "").Replace("=", "").Trim();
@@ -964,7 +964,7 @@ namespace SelsaRen.Common.Extensibility
             else if (host == Host.SSMS)
             {
 
-                // Fix CodeBase and skip loding in pkgdef file for REGISTER
+                // Fix CodeBase and skip loading in pkgdef file for REGISTER
                 if (isReg)
                 {
                     ReplaceCodeBaseInPkgDef(pkgDefPath, dllPath);
@@ -992,8 +992,8 @@ namespace SelsaRen.Common.Extensibility
                 fileData = reader.ReadToEnd();
                 reader.Close();
 
-                Regex patern = new Regex("\"CodeBase\" *= *\"[^\"]*\"");
-                Match match = patern.Match(fileData);
+                Regex pattern = new Regex("\"CodeBase\" *= *\"[^\"]*\"");
+                Match match = pattern.Match(fileData);
                 string newMatch = "\"CodeBase\"=\"" + newValue + "\"";
                 // A pkgdef without a CodeBase entry is left as it is.
                 if (match.Success)
@@ -1018,8 +1018,8 @@ namespace SelsaRen.Common.Extensibility
                 fileData = reader.ReadToEnd();
                 reader.Close();
 
-                Regex patern = new Regex("\"Package\" *= *\"[^\"]*\"");
-                Match match = patern.Match(fileData);
+                Regex pattern = new Regex("\"Package\" *= *\"[^\"]*\"");
+                Match match = pattern.Match(fileData);
                 // Removing every "Package", '{', '}', '"' and '=' also strips those characters if
                 // they appear inside the value itself.
                 return match.Value.Replace("Package", "").Replace("=", "").Replace("{", "").Replace("}", "").Replace("\"", "");
@@ -1063,27 +1063,27 @@ namespace SelsaRen.Common.Extensibility
         /// SSMS 13.0, then, for SSMS, the StubExePath in HKLM. Returns null when none of them match
         /// or on any exception.
         /// </summary>
-        private static string GetHostInstallLocation(Host host, string ssmsVersionNumber)
+        private static string GetHostInstallLocation(Host host, string hostVersionNumber)
         {
             try
             {
-                if (host == Host.VS && string.Equals(ssmsVersionNumber, "15.0", StringComparison.Ordinal))
+                if (host == Host.VS && string.Equals(hostVersionNumber, "15.0", StringComparison.Ordinal))
                 {
                     // when version is 15.0
                     return VS2017Helper.GetVS2017InstallPath();
                 }
-                if (host == Host.SSMS && string.Equals(ssmsVersionNumber, "14.0", StringComparison.Ordinal))
+                if (host == Host.SSMS && string.Equals(hostVersionNumber, "14.0", StringComparison.Ordinal))
                 {
                     // when version is 14.0
                     return SSMSv17Helper.GetSSMSv17InstallPath();
                 }
                 string defaultSsmsInstallDir = @"C:\Program Files (x86)\Microsoft SQL Server\130\Tools\Binn\ManagementStudio";
                 object locationObj = null;
-                string regPath = string.Format(@"Software\Microsoft\{0}\{1}_Config", host == Host.VS ? "VisualStudio" : "SQL Server Management Studio", ssmsVersionNumber);
+                string regPath = string.Format(@"Software\Microsoft\{0}\{1}_Config", host == Host.VS ? "VisualStudio" : "SQL Server Management Studio", hostVersionNumber);
                 // This path is fixed to the ssms_13.0 app registration, whatever version was
                 // requested.
                 string regPath64 = string.Format(@"Software\{0}Microsoft\AppEnv\14.0\Apps\ssms_13.0", Environment.Is64BitOperatingSystem ? @"WOW6432Node\" : string.Empty);
-                string defaultRegPath = string.Format(@".DEFAULT\Software\Microsoft\{0}\{1}_Config", host == Host.VS ? "VisualStudio" : "SQL Server Management Studio", ssmsVersionNumber);
+                string defaultRegPath = string.Format(@".DEFAULT\Software\Microsoft\{0}\{1}_Config", host == Host.VS ? "VisualStudio" : "SQL Server Management Studio", hostVersionNumber);
 
                 LogInfo("GetHostInstallLocation:: " + regPath);
                 RegistryKey regUserKey = null;
@@ -1131,7 +1131,7 @@ namespace SelsaRen.Common.Extensibility
 
                 if (ssmsRegConfigKey == null || locationObj == null)
                 {
-                    if (host == Host.SSMS && ssmsVersionNumber == "13.0")
+                    if (host == Host.SSMS && hostVersionNumber == "13.0")
                     {
                         if (Directory.Exists(defaultSsmsInstallDir))
                         {
@@ -1170,7 +1170,7 @@ namespace SelsaRen.Common.Extensibility
             }
             catch (Exception e)
             {
-                LogException(string.Format("GetHostInstallLocation - {0} version {1}", host.ToString(), ssmsVersionNumber), e);
+                LogException(string.Format("GetHostInstallLocation - {0} version {1}", host.ToString(), hostVersionNumber), e);
             }
             return null;
         }

@@ -184,7 +184,7 @@ namespace SelsaRen.Decrypt.Addin
             m_theme = Theme;
             ApplyTheme(m_theme);
             OnServerConnect += OnServerConnected;
-            OnServerDisconnect += OnSererDisconnected;
+            OnServerDisconnect += OnServerDisconnected;
         }
 
         /// <summary>
@@ -442,7 +442,7 @@ namespace SelsaRen.Decrypt.Addin
         /// <summary>
         /// Server disconnected event handler
         /// </summary>
-        private void OnSererDisconnected(EFCurrentSession efSession)
+        private void OnServerDisconnected(EFCurrentSession efSession)
         {
             // The host session is wrapped in a new Session with a null second argument; nothing
             // happens when no one is subscribed.

@@ -110,10 +110,10 @@ namespace SelsaRen.Decrypt.Ssms.Addin
             // the window shows are not relayed.
             m_decryptIntegrator = new AddinIntegrator(MainWindow);
             OnServerConnect += (OnServerConnected);
-            OnServerDisconnect += OnSererDisconnected;
+            OnServerDisconnect += OnServerDisconnected;
         }
 
-        private void OnSererDisconnected(EFCurrentSession efSession)
+        private void OnServerDisconnected(EFCurrentSession efSession)
         {
             // With no subscribers the notification is dropped.
             if (EFServerDisconnected != null)

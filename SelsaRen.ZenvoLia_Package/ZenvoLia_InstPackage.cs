@@ -12,7 +12,6 @@ namespace SelsaRen.ZenvoLia_Package
     using EnvDTE80;
     using System.Windows.Forms;
     using SelsaRen.Common.Extensibility;
-    using ofWrapper = SelsaRen.Common.Extensibility.Wrapper;
     using SelsaRen.Decrypt.Ssms.Addin;
 
     /// <summary>

@@ -306,7 +306,7 @@ namespace SelsaRen.Decrypt.Controls
 			this.cbNotEncrypted.Size = new System.Drawing.Size(16, 19);
 			this.cbNotEncrypted.TabIndex = 49;
 			this.cbNotEncrypted.Tag = "2";
-			this.cbNotEncrypted.CheckStateChanged += new System.EventHandler(this.treeEncryptedStates_AfterCheckNode);
+			this.cbNotEncrypted.CheckStateChanged += new System.EventHandler(this.EncryptionStatesStateChanged);
 			// 
 			// cbEncrypted
 			// 
@@ -317,7 +317,7 @@ namespace SelsaRen.Decrypt.Controls
 			this.cbEncrypted.Size = new System.Drawing.Size(16, 19);
 			this.cbEncrypted.TabIndex = 48;
 			this.cbEncrypted.Tag = "1";
-			this.cbEncrypted.CheckStateChanged += new System.EventHandler(this.treeEncryptedStates_AfterCheckNode);
+			this.cbEncrypted.CheckStateChanged += new System.EventHandler(this.EncryptionStatesStateChanged);
 			// 
 			// label2
 			// 
@@ -360,7 +360,7 @@ namespace SelsaRen.Decrypt.Controls
 			this.btnClearFilter.Size = new System.Drawing.Size(65, 25);
 			this.btnClearFilter.TabIndex = 45;
 			this.btnClearFilter.Text = "Clear";
-			this.btnClearFilter.Click += new System.EventHandler(this.btntClearFilter_Click);
+			this.btnClearFilter.Click += new System.EventHandler(this.btnClearFilter_Click);
 			// 
 			// btnSaveFilter
 			// 

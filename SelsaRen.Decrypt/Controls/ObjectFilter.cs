@@ -374,7 +374,7 @@ namespace SelsaRen.Decrypt.Controls
             return true;
 		}
 
-		private void btntClearFilter_Click(object sender, EventArgs e)
+		private void btnClearFilter_Click(object sender, EventArgs e)
 		{
 			// The prompt appears only when some kind is not loaded yet. Answering No still resets
 			// the boxes below to what is currently loaded.
@@ -589,7 +589,7 @@ namespace SelsaRen.Decrypt.Controls
 		/// This handles the two encryption-state boxes. In the designer, Encrypted has tag 1 and
 		/// Not encrypted has tag 2.
 		/// </summary>
-		private void treeEncryptedStates_AfterCheckNode(object sender, EventArgs eventArgs)
+		private void EncryptionStatesStateChanged(object sender, EventArgs eventArgs)
 		{
 			CheckEdit node = null;
 			if (sender is CheckEdit)

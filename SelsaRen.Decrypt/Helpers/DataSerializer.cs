@@ -21,9 +21,9 @@ namespace SelsaRen.Decrypt.Helpers
         public T Load(string filePath)
         {
             byte[] bytes = File.ReadAllBytes(filePath);
-            string s = string.IsNullOrEmpty(this.Passphrase) ? Encoding.UTF8.GetString(bytes) : StringCipher.Decrypt(bytes, this.Passphrase);
+            string xml = string.IsNullOrEmpty(this.Passphrase) ? Encoding.UTF8.GetString(bytes) : StringCipher.Decrypt(bytes, this.Passphrase);
             T result;
-            using (StringReader stringReader = new StringReader(s))
+            using (StringReader stringReader = new StringReader(xml))
             {
                 XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
                 result = (T)((object)xmlSerializer.Deserialize(stringReader));

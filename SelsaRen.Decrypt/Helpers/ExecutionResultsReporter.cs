@@ -60,25 +60,25 @@ namespace SelsaRen.Decrypt.Helpers
         /// </summary>
         public static void SaveResults(RichEditControl richEditControl, string filePath)
         {
-            Dictionary<string, Action<string>> dictionary = new Dictionary<string, Action<string>>();
-            dictionary.Add(".txt", delegate (string s)
+            Dictionary<string, Action<string>> writers = new Dictionary<string, Action<string>>();
+            writers.Add(".txt", delegate (string s)
             {
                 richEditControl.SaveDocument(s, DocumentFormat.PlainText);
             });
-            dictionary.Add(".docx", delegate (string s)
+            writers.Add(".docx", delegate (string s)
             {
                 richEditControl.SaveDocument(s, DocumentFormat.OpenXml);
             });
-            dictionary.Add(".html", delegate (string s)
+            writers.Add(".html", delegate (string s)
             {
                 richEditControl.SaveDocument(s, DocumentFormat.Html);
             });
-            dictionary.Add(".pdf", delegate (string s)
+            writers.Add(".pdf", delegate (string s)
             {
                 richEditControl.ExportToPdf(s);
             });
             string extension = Path.GetExtension(filePath);
-            dictionary[extension].Invoke(filePath);
+            writers[extension].Invoke(filePath);
         }
         /// <summary>
         /// The keys here must match the keys in the writer map used by SaveResults.

@@ -22,15 +22,15 @@ namespace SelsaRen.Decrypt.Helpers
         public static void OpenFolderAndSelectFiles(string folder, string[] filesToSelect)
         {
             IntPtr pidlFolder = NativeMethods.ILCreateFromPath(folder);
-            IntPtr[] array = new IntPtr[filesToSelect.Length];
+            IntPtr[] fileIdLists = new IntPtr[filesToSelect.Length];
             for (int i = 0; i < filesToSelect.Length; i++)
             {
-                array[i] = NativeMethods.ILCreateFromPath(filesToSelect[i]);
+                fileIdLists[i] = NativeMethods.ILCreateFromPath(filesToSelect[i]);
             }
-            // The count passed here must equal the length of the array.
-            NativeMethods.SHOpenFolderAndSelectItems(pidlFolder, (uint)filesToSelect.Length, array, 0u);
+            // The count passed here must equal the length of fileIdLists.
+            NativeMethods.SHOpenFolderAndSelectItems(pidlFolder, (uint)filesToSelect.Length, fileIdLists, 0u);
             NativeMethods.ILFree(pidlFolder);
-            foreach (IntPtr pidl in array)
+            foreach (IntPtr pidl in fileIdLists)
             {
                 NativeMethods.ILFree(pidl);
             }

@@ -38,13 +38,13 @@ namespace SelsaRen.Decrypt.Classes.Helpers
             {
                 return string.Empty;
             }
-            int num = fullFileName.Length - 1;
-            int num2 = fullFileName.LastIndexOf("\\", num, num + 1);
-            if (num2 == -1)
+            int lastIndex = fullFileName.Length - 1;
+            int separatorIndex = fullFileName.LastIndexOf("\\", lastIndex, lastIndex + 1);
+            if (separatorIndex == -1)
             {
                 return fullFileName;
             }
-            return fullFileName.Substring(num2 + 1, fullFileName.Length - num2 - 1);
+            return fullFileName.Substring(separatorIndex + 1, fullFileName.Length - separatorIndex - 1);
         }
         /// <summary>
         /// Returns the text before the last backslash, without the trailing separator. Gives an
@@ -56,13 +56,13 @@ namespace SelsaRen.Decrypt.Classes.Helpers
             {
                 return string.Empty;
             }
-            int num = fullFileName.Length - 1;
-            int num2 = fullFileName.LastIndexOf("\\", num, num);
-            if (num2 == -1)
+            int lastIndex = fullFileName.Length - 1;
+            int separatorIndex = fullFileName.LastIndexOf("\\", lastIndex, lastIndex);
+            if (separatorIndex == -1)
             {
                 return string.Empty;
             }
-            return fullFileName.Substring(0, num2);
+            return fullFileName.Substring(0, separatorIndex);
         }
         public static string GetFilePathForMenu(string filePath)
         {
@@ -87,52 +87,52 @@ namespace SelsaRen.Decrypt.Classes.Helpers
             {
                 return filePath;
             }
-            string[] array = filePath.Split(new char[]
+            string[] parts = filePath.Split(new char[]
             {
 				'\\'
 			});
-            if (array.Length <= 1)
+            if (parts.Length <= 1)
             {
                 return filePath;
             }
             StringBuilder stringBuilder = new StringBuilder();
-            int length = array[array.Length - 1].Length;
-            stringBuilder.Append(array[0]);
+            int fileNameLength = parts[parts.Length - 1].Length;
+            stringBuilder.Append(parts[0]);
             stringBuilder.Append('\\');
-            int num = array.Length - 1;
-            for (int i = 1; i < array.Length - 1; i++)
+            int firstSkipped = parts.Length - 1;
+            for (int i = 1; i < parts.Length - 1; i++)
             {
                 // The 5 reserves room for the "...\" marker and one separator.
-                if (stringBuilder.Length + array[i].Length + 5 + length < maxLength)
+                if (stringBuilder.Length + parts[i].Length + 5 + fileNameLength < maxLength)
                 {
-                    stringBuilder.Append(array[i]);
+                    stringBuilder.Append(parts[i]);
                     stringBuilder.Append('\\');
                 }
                 else
                 {
-                    num = i;
+                    firstSkipped = i;
                     break;
                 }
             }
             // Only true when the forward loop stopped early. If every middle folder fit, no
             // ellipsis is added.
-            if (num <= array.Length - 2)
+            if (firstSkipped <= parts.Length - 2)
             {
                 stringBuilder.Append("...\\");
                 // Walks backwards from the folder nearest the file, inserting each folder after
                 // the marker, so the folders added here keep their order in the real path.
                 int insertAt = stringBuilder.Length;
-                for (int j = array.Length - 2; j > num; j--)
+                for (int j = parts.Length - 2; j > firstSkipped; j--)
                 {
-                    if (stringBuilder.Length + array[j].Length + 1 + length >= maxLength)
+                    if (stringBuilder.Length + parts[j].Length + 1 + fileNameLength >= maxLength)
                     {
                         break;
                     }
-                    stringBuilder.Insert(insertAt, array[j] + "\\");
+                    stringBuilder.Insert(insertAt, parts[j] + "\\");
                 }
             }
             // The last segment is appended even if it alone exceeds maxLength.
-            stringBuilder.Append(array[array.Length - 1]);
+            stringBuilder.Append(parts[parts.Length - 1]);
             return stringBuilder.ToString();
         }
     }
