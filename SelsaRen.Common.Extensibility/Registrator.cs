@@ -685,7 +685,7 @@ namespace SelsaRen.Common.Extensibility
                         // Experimental-instance extensions live under the user's local application
                         // data, keyed by version number. For example:
                         // "...\Microsoft\VisualStudio\14.0Exp\Extensions".
-                        hostExtensionsDir = Path.Combine(Environment.GetEnvironmentVariable("localappdata"), string.Format(@"Microsoft\VisualStudio\{0}Exp\Extensions", versionNumber.ToString()));
+                        hostExtensionsDir = Path.Combine(Environment.GetEnvironmentVariable("localappdata"), string.Format(@"Microsoft\VisualStudio\{0}Exp\Extensions", versionNumber));
                     }
                     if (!Directory.Exists(hostExtensionsDir))
                     {
@@ -714,14 +714,7 @@ namespace SelsaRen.Common.Extensibility
                         // another add-in from being downgraded.
                         if (File.Exists(tempInstalledStubDllPath))
                         {
-                            if (Compare2AsmVersion(tempInstalledStubDllPath, s_stubDllPath))
-                            {
-                                bCopy = true;
-                            }
-                            else
-                            {
-                                bCopy = false;
-                            }
+                            bCopy = Compare2AsmVersion(tempInstalledStubDllPath, s_stubDllPath);
                         }
                         if (bCopy)
                         {
@@ -815,7 +808,7 @@ namespace SelsaRen.Common.Extensibility
                 }
                 catch (Exception e)
                 {
-                    LogException(string.Format("DeployAndRegisterAddin: {0}({1})", s_host.ToString(), versionNumber), e);
+                    LogException(string.Format("DeployAndRegisterAddin: {0}({1})", s_host, versionNumber), e);
                 }
             }
             return retVal;
@@ -1170,7 +1163,7 @@ namespace SelsaRen.Common.Extensibility
             }
             catch (Exception e)
             {
-                LogException(string.Format("GetHostInstallLocation - {0} version {1}", host.ToString(), hostVersionNumber), e);
+                LogException(string.Format("GetHostInstallLocation - {0} version {1}", host, hostVersionNumber), e);
             }
             return null;
         }

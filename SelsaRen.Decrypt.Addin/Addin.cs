@@ -2,7 +2,6 @@ using SelsaRen.Common.Extensibility;
 using SelsaRen.Common.Extensibility.Enums;
 using SelsaRen.Common.Extensibility.Windows;
 using SelsaRen.Common.UI;
-using SelsaRen.Decrypt.Addin;
 using SelsaRen.Decrypt.Integration;
 using System;
 using System.IO;
@@ -269,9 +268,7 @@ namespace SelsaRen.Decrypt.Addin
             var relativePath = "SelsaRen\\SelsaRenAddinsLogs";
             // The result is always LocalApplicationData\SelsaRen\SelsaRenAddinsLogs, whatever the
             // IDE.
-            string directory = 
-                Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), relativePath);
-            return directory;
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), relativePath);
         }
 
         #region Instance methods

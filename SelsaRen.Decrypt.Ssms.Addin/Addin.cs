@@ -109,7 +109,7 @@ namespace SelsaRen.Decrypt.Ssms.Addin
             // connect and disconnect handlers are attached here too, so connections made before
             // the window shows are not relayed.
             m_decryptIntegrator = new AddinIntegrator(MainWindow);
-            OnServerConnect += (OnServerConnected);
+            OnServerConnect += OnServerConnected;
             OnServerDisconnect += OnServerDisconnected;
         }
 

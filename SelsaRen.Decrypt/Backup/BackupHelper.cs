@@ -46,7 +46,6 @@ namespace SelsaRen.Decrypt.Backup
         /// </summary>
         public bool BackupScript(DbDescription database, out string scriptBackup, out string scriptRestore)
         {
-            bool completed = false;
             StringBuilder backup = new StringBuilder(string.Empty);
             StringBuilder restore = new StringBuilder(string.Empty);
             string dbName = database.Name;
@@ -117,9 +116,8 @@ namespace SelsaRen.Decrypt.Backup
 
             scriptBackup = backup.ToString();
             scriptRestore = restore.ToString();
-            completed = true;
 
-            return completed;
+            return true;
         }
 
         /// <summary>

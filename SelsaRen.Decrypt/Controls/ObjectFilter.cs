@@ -410,11 +410,7 @@ namespace SelsaRen.Decrypt.Controls
 		/// </summary>
 		private void ObjectTreeTypesStateChanged(object sender, EventArgs eventArgs)
 		{
-			CheckEdit node = null;
-			if (sender is CheckEdit)
-			{
-				node = sender as CheckEdit;
-			}
+			CheckEdit node = sender as CheckEdit;
 
 			if (node == null)
 			{
@@ -591,11 +587,7 @@ namespace SelsaRen.Decrypt.Controls
 		/// </summary>
 		private void EncryptionStatesStateChanged(object sender, EventArgs eventArgs)
 		{
-			CheckEdit node = null;
-			if (sender is CheckEdit)
-			{
-				node = sender as CheckEdit;
-			}
+			CheckEdit node = sender as CheckEdit;
 
 			if (node == null)
 			{

@@ -22,13 +22,11 @@ namespace SelsaRen.Decrypt.Helpers
         {
             byte[] bytes = File.ReadAllBytes(filePath);
             string xml = string.IsNullOrEmpty(this.Passphrase) ? Encoding.UTF8.GetString(bytes) : StringCipher.Decrypt(bytes, this.Passphrase);
-            T result;
             using (StringReader stringReader = new StringReader(xml))
             {
                 XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
-                result = (T)((object)xmlSerializer.Deserialize(stringReader));
+                return (T)xmlSerializer.Deserialize(stringReader);
             }
-            return result;
         }
         public void Save(T data, string filePath)
         {

@@ -19,7 +19,7 @@ namespace SelsaRen.Decrypt.Helpers
         public static string GetSaveDialogFilter()
         {
             return (from f in m_formats
-                    select f.Value + " (*" + f.Key + ")|*" + f.Key).Aggregate((string x, string y) => x = x + "|" + y);
+                    select f.Value + " (*" + f.Key + ")|*" + f.Key).Aggregate((x, y) => x + "|" + y);
         }
         /// <summary>
         /// The comparison is case-sensitive, so ".TXT" is rejected. SaveResults relies on this
@@ -33,12 +33,12 @@ namespace SelsaRen.Decrypt.Helpers
         public static void SaveResults(IEnumerable<SqlServerMessage> msgs, string filePath)
         {
             // With no messages, no file is written.
-            if (!msgs.Any<SqlServerMessage>())
+            if (!msgs.Any())
             {
                 return;
             }
             ExecutionResultsReporter.SaveResults((from m in msgs
-                                                  select m.Message).Aggregate((string x, string y) => x = x + Environment.NewLine + y), filePath);
+                                                  select m.Message).Aggregate((x, y) => x + Environment.NewLine + y), filePath);
         }
         /// <summary>
         /// Uses a throwaway simple-view RichEditControl only as a document model for the export.

@@ -19,8 +19,7 @@ namespace SelsaRen.Decrypt.Classes.Helpers
             stringBuilder.Replace(":", "-");
             stringBuilder.Replace(">", "}");
             stringBuilder.Replace("<", "{");
-            // Character 34 is the double quote.
-            stringBuilder.Replace(Convert.ToChar(34).ToString(), "'");
+            stringBuilder.Replace("\"", "'");
             stringBuilder.Replace("\\", "@");
             stringBuilder.Replace("/", "&");
             stringBuilder.Replace("|", "^");

@@ -37,13 +37,13 @@ namespace SelsaRen.Decrypt.UI.Forms
         /// </summary>
         public DecryptionResultsForm(IEnumerable<SqlServerMessage> messages)
         : this(messages.Select(m => m.Message)
-                .Aggregate((x,y) => x+= Environment.NewLine + y))
+                .Aggregate((x, y) => x + Environment.NewLine + y))
         { }       
 
         internal static string GetFormattedDateTimeStamp
         {
             // The HH pattern is a 24-hour clock, so 03:00 and 15:00 give different stamps.
-            get { return DateTime.Now.ToString("yyyyMMdd_HH-mm-ss") ?? ""; }
+            get { return DateTime.Now.ToString("yyyyMMdd_HH-mm-ss"); }
         }
 
         public void SaveResults()
