@@ -25,7 +25,7 @@ namespace SelsaRen.Common.Extensibility
             SSMS
         }
         /// <summary>
-        /// This list is read nowhere in the shown code.
+        /// Nothing reads this list.
         /// </summary>
         private static string[] s_extensibilityDllsNames = { "SelsaRen.Common.Extensibility.dll" };
         private static string s_addinName = string.Empty;
@@ -84,7 +84,7 @@ namespace SelsaRen.Common.Extensibility
         private static bool s_deletePkgDefFromInstall = true;
 
         /// <summary>
-        /// The shown code never compares this to args.Length.
+        /// Nothing compares this to args.Length.
         /// </summary>
         private const int s_argsCount = 11;
 
@@ -259,7 +259,7 @@ namespace SelsaRen.Common.Extensibility
                         case "delpkgdefs":
                             {
                                 // Only the literal "false" (case- and space-insensitive) changes
-                                // this. The flag is not read anywhere in the shown code.
+                                // this. Nothing reads the flag.
                                 if (!string.IsNullOrEmpty(commandTokens[1]) && commandTokens[1].ToLower().Trim().Equals("false"))
                                 {
                                     s_deletePkgDefFromInstall = false;
