@@ -230,7 +230,7 @@ namespace SelsaRen.Decrypt.Controls
 			this.cbDdlTriggers.Size = new System.Drawing.Size(16, 19);
 			this.cbDdlTriggers.TabIndex = 52;
 			this.cbDdlTriggers.Tag = "1";
-			this.cbDdlTriggers.CheckStateChanged += new System.EventHandler(this.ObjectTreeTypesStateChanged);
+			this.cbDdlTriggers.CheckStateChanged += new System.EventHandler(this.ObjectTypesStateChanged);
 			// 
 			// typeIcons
 			// 
@@ -262,7 +262,7 @@ namespace SelsaRen.Decrypt.Controls
 			this.cbFunctions.Size = new System.Drawing.Size(16, 19);
 			this.cbFunctions.TabIndex = 54;
 			this.cbFunctions.Tag = "3";
-			this.cbFunctions.CheckStateChanged += new System.EventHandler(this.ObjectTreeTypesStateChanged);
+			this.cbFunctions.CheckStateChanged += new System.EventHandler(this.ObjectTypesStateChanged);
 			// 
 			// cbProcedures
 			// 
@@ -273,7 +273,7 @@ namespace SelsaRen.Decrypt.Controls
 			this.cbProcedures.Size = new System.Drawing.Size(16, 19);
 			this.cbProcedures.TabIndex = 53;
 			this.cbProcedures.Tag = "4";
-			this.cbProcedures.CheckStateChanged += new System.EventHandler(this.ObjectTreeTypesStateChanged);
+			this.cbProcedures.CheckStateChanged += new System.EventHandler(this.ObjectTypesStateChanged);
 			// 
 			// cbViews
 			// 
@@ -284,7 +284,7 @@ namespace SelsaRen.Decrypt.Controls
 			this.cbViews.Size = new System.Drawing.Size(16, 19);
 			this.cbViews.TabIndex = 51;
 			this.cbViews.Tag = "5";
-			this.cbViews.CheckStateChanged += new System.EventHandler(this.ObjectTreeTypesStateChanged);
+			this.cbViews.CheckStateChanged += new System.EventHandler(this.ObjectTypesStateChanged);
 			// 
 			// cbDmlTriggers
 			// 
@@ -295,7 +295,7 @@ namespace SelsaRen.Decrypt.Controls
 			this.cbDmlTriggers.Size = new System.Drawing.Size(16, 19);
 			this.cbDmlTriggers.TabIndex = 50;
 			this.cbDmlTriggers.Tag = "2";
-			this.cbDmlTriggers.CheckStateChanged += new System.EventHandler(this.ObjectTreeTypesStateChanged);
+			this.cbDmlTriggers.CheckStateChanged += new System.EventHandler(this.ObjectTypesStateChanged);
 			// 
 			// cbNotEncrypted
 			// 

@@ -90,13 +90,13 @@ namespace SelsaRen.Decrypt.Controls
 		{
 			ObjectFilterValues = new ObjectFilterValues
 			{
-				DdlTriggers = DdlTriggersNode,
-				DmlTriggers = DmlTriggersNode,
-				Views = ViewsNode,
-				Procedures = ProceduresNode,
+				DdlTriggers = DdlTriggersChecked,
+				DmlTriggers = DmlTriggersChecked,
+				Views = ViewsChecked,
+				Procedures = ProceduresChecked,
 				Encrypted = EncryptedChecked,
 				NotEncrypted = !Project.LoadEncryptedOnly && NotEncryptedChecked,
-				Functions = FunctionsNode
+				Functions = FunctionsChecked
 			}
 		};
 
@@ -106,15 +106,15 @@ namespace SelsaRen.Decrypt.Controls
         private bool DdlTriggersIsLoaded
         {
             // The *IsLoaded properties say whether the project has loaded that object kind. The
-            // *Node properties are only the visible check boxes.
+            // *Checked properties are only the visible check boxes.
             get => Project.DdlTriggers;
             set => Project.DdlTriggers = value;
         }
 
         /// <summary>
-        ///     Gets or sets the nodes
+        ///     Gets or sets whether DDL triggers are checked
         /// </summary>
-        private bool DdlTriggersNode
+        private bool DdlTriggersChecked
         {
             get => cbDdlTriggers.Checked;
             set => cbDdlTriggers.Checked = value;
@@ -130,9 +130,9 @@ namespace SelsaRen.Decrypt.Controls
         }
 
         /// <summary>
-        ///     Gets or sets the nodes
+        ///     Gets or sets whether DML triggers are checked
         /// </summary>
-        private bool DmlTriggersNode
+        private bool DmlTriggersChecked
         {
             get => cbDmlTriggers.Checked;
             set => cbDmlTriggers.Checked = value;
@@ -157,9 +157,9 @@ namespace SelsaRen.Decrypt.Controls
         }
 
         /// <summary>
-        ///     Gets or sets the nodes
+        ///     Gets or sets whether functions are checked
         /// </summary>
-        private bool FunctionsNode
+        private bool FunctionsChecked
         {
             get => cbFunctions.Checked;
             set => cbFunctions.Checked = value;
@@ -195,9 +195,9 @@ namespace SelsaRen.Decrypt.Controls
         }
 
         /// <summary>
-        ///     Gets or sets the procedure nodes
+        ///     Gets or sets whether procedures are checked
         /// </summary>
-        private bool ProceduresNode
+        private bool ProceduresChecked
         {
             get => cbProcedures.Checked;
             set => cbProcedures.Checked = value;
@@ -213,9 +213,9 @@ namespace SelsaRen.Decrypt.Controls
         }
 
         /// <summary>
-        ///     Gets or sets the views nodes
+        ///     Gets or sets whether views are checked
         /// </summary>
-        private bool ViewsNode
+        private bool ViewsChecked
         {
             get => cbViews.Checked;
             set => cbViews.Checked = value;
@@ -295,11 +295,11 @@ namespace SelsaRen.Decrypt.Controls
                 // checks a kind the project has not loaded. For example, a file with Views true
                 // opened while ViewsIsLoaded is false leaves Views unchecked.
                 NotEncryptedChecked = objectFilterSettings.ObjectFilterValues.NotEncrypted && NotEncryptedIsLoaded;
-                DdlTriggersNode = DdlTriggersIsLoaded && objectFilterSettings.ObjectFilterValues.DdlTriggers;
-				DmlTriggersNode = DmlTriggersIsLoaded && objectFilterSettings.ObjectFilterValues.DmlTriggers;
-				ProceduresNode = ProceduresIsLoaded && objectFilterSettings.ObjectFilterValues.Procedures;
-				FunctionsNode = FunctionsIsLoaded && objectFilterSettings.ObjectFilterValues.Functions;
-				ViewsNode = ViewsIsLoaded && objectFilterSettings.ObjectFilterValues.Views;
+                DdlTriggersChecked = DdlTriggersIsLoaded && objectFilterSettings.ObjectFilterValues.DdlTriggers;
+				DmlTriggersChecked = DmlTriggersIsLoaded && objectFilterSettings.ObjectFilterValues.DmlTriggers;
+				ProceduresChecked = ProceduresIsLoaded && objectFilterSettings.ObjectFilterValues.Procedures;
+				FunctionsChecked = FunctionsIsLoaded && objectFilterSettings.ObjectFilterValues.Functions;
+				ViewsChecked = ViewsIsLoaded && objectFilterSettings.ObjectFilterValues.Views;
 				m_restoring = false;
 
 				// One final event sends the combined state after all the boxes are set.
@@ -345,11 +345,11 @@ namespace SelsaRen.Decrypt.Controls
             {
                 Encrypted = EncryptedChecked,
                 NotEncrypted = NotEncryptedChecked,
-                DdlTriggers = DdlTriggersNode,
-                DmlTriggers = DmlTriggersNode,
-                Functions = FunctionsNode,
-                Procedures = ProceduresNode,
-                Views = ViewsNode
+                DdlTriggers = DdlTriggersChecked,
+                DmlTriggers = DmlTriggersChecked,
+                Functions = FunctionsChecked,
+                Procedures = ProceduresChecked,
+                Views = ViewsChecked
             };
 
             ObjectFilterSettings objectFilterSettings =
@@ -390,11 +390,11 @@ namespace SelsaRen.Decrypt.Controls
                 Project.OnProjectChanged();
             }
 
-            DdlTriggersNode = DdlTriggersIsLoaded;
-            DmlTriggersNode = DmlTriggersIsLoaded;
-            ProceduresNode = ProceduresIsLoaded;
-            FunctionsNode = FunctionsIsLoaded;
-            ViewsNode = ViewsIsLoaded;
+            DdlTriggersChecked = DdlTriggersIsLoaded;
+            DmlTriggersChecked = DmlTriggersIsLoaded;
+            ProceduresChecked = ProceduresIsLoaded;
+            FunctionsChecked = FunctionsIsLoaded;
+            ViewsChecked = ViewsIsLoaded;
             // Encrypted is always rechecked, so the reset never leaves both encryption states off.
             EncryptedChecked = true;
             NotEncryptedChecked = NotEncryptedIsLoaded;
@@ -408,32 +408,32 @@ namespace SelsaRen.Decrypt.Controls
 		/// more than its *_NODE_INDEX constant, and m_objectsStatuses is keyed by the zero-based
 		/// index.
 		/// </summary>
-		private void ObjectTreeTypesStateChanged(object sender, EventArgs eventArgs)
+		private void ObjectTypesStateChanged(object sender, EventArgs eventArgs)
 		{
-			CheckEdit node = sender as CheckEdit;
+			CheckEdit checkEdit = sender as CheckEdit;
 
-			if (node == null)
+			if (checkEdit == null)
 			{
 				return;
 			}
 
 			// A missing or non-numeric tag makes Convert throw or yield 0. A 0 falls to the else
 			// branch below.
-			int nodeTag = Convert.ToInt32(node.Tag);
+			int tag = Convert.ToInt32(checkEdit.Tag);
 
-			if (nodeTag > 0 && nodeTag < 6)
+			if (tag > 0 && tag < 6)
 			{
 				// Checking a kind that is not loaded asks the user to load it. Unchecking a kind,
 				// or checking one already loaded, goes through the branches below.
-				if (!m_objectsStatuses[nodeTag - 1] && node.Checked)
+				if (!m_objectsStatuses[tag - 1] && checkEdit.Checked)
 				{
 					if (MetroMessage.Warning(this, Resources.LoadObjectsQuestion, MessageBoxButtons.YesNo) == DialogResult.Yes)
 					{
 						// The status entry is updated together with the Project flag so both stay
 						// in step. NOT_ENCRYPTED + 1 is 6, which is outside the 1 to 5 range
 						// above.
-						m_objectsStatuses[nodeTag - 1] = true;
-						switch (nodeTag)
+						m_objectsStatuses[tag - 1] = true;
+						switch (tag)
 						{
 							case DDL_NODE_INDEX + 1:
 								DdlTriggersIsLoaded = true;
@@ -463,14 +463,14 @@ namespace SelsaRen.Decrypt.Controls
 					{
 						// Reverting the box raises CheckStateChanged again and re-enters this
 						// handler in the unchecked state.
-						node.Checked = false;
+						checkEdit.Checked = false;
 					}
 				}
-				else if (!m_restoring && !DdlTriggersNode && !DmlTriggersNode && !ViewsNode && !ProceduresNode && !FunctionsNode)
+				else if (!m_restoring && !DdlTriggersChecked && !DmlTriggersChecked && !ViewsChecked && !ProceduresChecked && !FunctionsChecked)
                 {
                     // Rechecking re-enters the handler. The kind is already loaded, so that pass
                     // goes to the final branch and raises FilterStateChanged.
-                    node.CheckState = CheckState.Checked;
+                    checkEdit.CheckState = CheckState.Checked;
                     MetroMessage.Info(this, string.Format(Resources.AtLeastOneObjectMustBeChecked, "\r\n"));
                 }
                 else
@@ -495,13 +495,13 @@ namespace SelsaRen.Decrypt.Controls
                     }
                     else
 					{
-						node.Checked = false;
+						checkEdit.Checked = false;
 					}
 				}
-                else if (!DdlTriggersNode && !DmlTriggersNode && !ViewsNode && !ProceduresNode && !FunctionsNode)
+                else if (!DdlTriggersChecked && !DmlTriggersChecked && !ViewsChecked && !ProceduresChecked && !FunctionsChecked)
                 {
                     MetroMessage.Info(this, Resources.AtLeastOneObjectMustBeChecked);
-                    node.Checked = true;
+                    checkEdit.Checked = true;
                 }
                 else
 				{
@@ -540,11 +540,11 @@ namespace SelsaRen.Decrypt.Controls
                 // handler that reads m_objectsStatuses.
                 SetObjectStatuses();
 
-                DdlTriggersNode = Project.ObjectFilterValues.DdlTriggers;
-                DmlTriggersNode = Project.ObjectFilterValues.DmlTriggers;
-                ProceduresNode = Project.ObjectFilterValues.Procedures;
-                FunctionsNode = Project.ObjectFilterValues.Functions;
-                ViewsNode = Project.ObjectFilterValues.Views;
+                DdlTriggersChecked = Project.ObjectFilterValues.DdlTriggers;
+                DmlTriggersChecked = Project.ObjectFilterValues.DmlTriggers;
+                ProceduresChecked = Project.ObjectFilterValues.Procedures;
+                FunctionsChecked = Project.ObjectFilterValues.Functions;
+                ViewsChecked = Project.ObjectFilterValues.Views;
                 NotEncryptedChecked = Project.ObjectFilterValues.NotEncrypted;
                 EncryptedChecked = Project.ObjectFilterValues.Encrypted;
             }
@@ -552,11 +552,11 @@ namespace SelsaRen.Decrypt.Controls
             {
                 SetObjectStatuses();
 
-                DdlTriggersNode = Settings.Instance.Project.ObjectFilterValues.DdlTriggers;
-                DmlTriggersNode = Settings.Instance.Project.ObjectFilterValues.DmlTriggers;
-                ProceduresNode = Settings.Instance.Project.ObjectFilterValues.Procedures;
-                FunctionsNode = Settings.Instance.Project.ObjectFilterValues.Functions;
-                ViewsNode = Settings.Instance.Project.ObjectFilterValues.Views;
+                DdlTriggersChecked = Settings.Instance.Project.ObjectFilterValues.DdlTriggers;
+                DmlTriggersChecked = Settings.Instance.Project.ObjectFilterValues.DmlTriggers;
+                ProceduresChecked = Settings.Instance.Project.ObjectFilterValues.Procedures;
+                FunctionsChecked = Settings.Instance.Project.ObjectFilterValues.Functions;
+                ViewsChecked = Settings.Instance.Project.ObjectFilterValues.Views;
                 NotEncryptedChecked = Settings.Instance.Project.ObjectFilterValues.NotEncrypted;
                 EncryptedChecked = Settings.Instance.Project.ObjectFilterValues.Encrypted;
             }
@@ -569,7 +569,7 @@ namespace SelsaRen.Decrypt.Controls
         private void SetObjectStatuses() 
 		{ 
 			// A new dictionary is built each time, taking a snapshot of the current *IsLoaded
-			// flags under the zero-based node indexes 0 to 5.
+			// flags under the zero-based checkEdit indexes 0 to 5.
 			m_objectsStatuses = new Dictionary<int, bool>
 			{
 				{ DDL_NODE_INDEX, DdlTriggersIsLoaded},
@@ -587,17 +587,17 @@ namespace SelsaRen.Decrypt.Controls
 		/// </summary>
 		private void EncryptionStatesStateChanged(object sender, EventArgs eventArgs)
 		{
-			CheckEdit node = sender as CheckEdit;
+			CheckEdit checkEdit = sender as CheckEdit;
 
-			if (node == null)
+			if (checkEdit == null)
 			{
 				return;
 			}
 
 			// Checking Not encrypted while only encrypted objects are loaded asks the user to load
 			// the unencrypted ones first.
-			if (Convert.ToInt32(node.Tag) == 2 && !m_objectsStatuses[NOT_ENCRYPTED_NODE_INDEX] &&
-				node.CheckState == CheckState.Checked)
+			if (Convert.ToInt32(checkEdit.Tag) == 2 && !m_objectsStatuses[NOT_ENCRYPTED_NODE_INDEX] &&
+				checkEdit.CheckState == CheckState.Checked)
 			{
 				if (MetroMessage.Warning(this, Resources.LoadDecryptedObjectsQuestion, MessageBoxButtons.YesNo) == DialogResult.Yes)
 				{
@@ -611,7 +611,7 @@ namespace SelsaRen.Decrypt.Controls
 				{
 					// Reverting re-enters this handler with the box unchecked, so it falls to the
 					// checks below.
-					node.Checked = false;
+					checkEdit.Checked = false;
 				}
 			}
             else if (!m_restoring && !EncryptedChecked && (Project.LoadEncryptedOnly || !NotEncryptedChecked))
@@ -619,7 +619,7 @@ namespace SelsaRen.Decrypt.Controls
                 MetroMessage.Info(this, Resources.AtLeastOneEncryptionStateMustBeChecked);
                 // Rechecking re-enters the handler, which then raises FilterStateChanged through
                 // the last branch.
-                node.Checked = true;
+                checkEdit.Checked = true;
             }
             else
             {
